@@ -1,0 +1,9 @@
+/// <summary>
+/// ByGameObject is 0, so it is the default when no mode is set.
+/// </summary>
+public enum SortMode
+{
+    ByGameObject,
+    ById,
+    ByCreationTime
+}
