@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataManager;
-using XmlTable;
 
 /// <summary>
 /// Polls every 2 seconds, starting 3 seconds after Start, for an achievement that is complete but

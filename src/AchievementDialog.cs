@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XmlTable;
-using DataManager;
 using Holoville.HOTween;
 
 public class AchievementDialog : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataManager;
 
 public class ApplicationScene : WJApplication
 {

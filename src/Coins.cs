@@ -1,7 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
-using DataManager;
 
 /// <summary>
 /// Shows the player's coin total and animates every change to it: flying coins, a "+N" label and a

@@ -1070,7 +1070,9 @@ public class DataCenter
         sBeginCarTaskSell,
         sBeginViewFriend,
         sBeginDecorate,
-        sCompleted
+        sCompleted,
+        sEnterP001,
+        FeedAnimalP001
     }
 
     public class GameGuideData

@@ -187,8 +187,8 @@ public class Decorate : MonoBehaviour
         }
         else
         {
-            // The hold timer only starts while the guide phase is anything but sNone.
-            if (isDown && DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.sNone)
+            // The hold timer only starts while the guide phase is anything but sStart.
+            if (isDown && DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.sStart)
             {
                 WaitHoldTimeout();
             }

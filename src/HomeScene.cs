@@ -512,7 +512,7 @@ public class HomeScene : PBase
 
 		// A first-time player gets the UI straight away, because the guide's own camera move
 		// follows. Everyone else sees the camera fly in first.
-		if (DataManager.DataCenter.GameGuide.Phase == DataCenter.GameGuidePhase.AtBegin) //新用戶
+		if (DataManager.DataCenter.GameGuide.Phase == DataCenter.GameGuidePhase.sStart) //新用戶
 		{
 			ShowOtherUI();
 		}
@@ -572,7 +572,7 @@ public class HomeScene : PBase
 		if (btnName == "but_home")
 		{
 			Common.PlaySoundEffectOneShot("Home:1008");
-			Common.OpenGame(gameID: "Home", sceneParam: "ApplicationStart", sceneCallback: string.Empty);
+			Common.OpenGame(gameName: "Home", gameParam: "ApplicationStart", gameParamCallback: string.Empty);
 		}
 		else
 		{
@@ -671,7 +671,7 @@ public class HomeScene : PBase
 	#region GameGuide
 
 	private void StartGameGuide() {
-		if (DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.AtBegin) {
+		if (DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.sStart) {
 			return;
 		}
 

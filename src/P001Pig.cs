@@ -101,7 +101,7 @@ public class P001Pig : Entity {
 						
 					case PigState.PigStateVictory:
 						Common.PlaySoundEffect("P001:1010_1");
-						Common.PlaySoundEffect("P001:1015", 1.7f);
+						Common.PlaySoundEffect("P001:1015", 1.7f, false, 1f);
 						PlayAnimation(mAnimations[mCurrentState], 0.3f, 0.9f);
 						break;
 				}

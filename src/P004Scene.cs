@@ -74,7 +74,7 @@ public class P004Scene : PBase
 		// Until the carrot is placed, the run path loops by calling itself back.
 		if (mState == P004GameState.CarrotReplaced) {
 			Sheep.CurrentState = SheepState.Eat;
-			CarrotBasket.RemoveCarrot ();
+			CarrotBasket.RemoveCarrot (2.5f, 0f);
 			// The 2.5 s delay gives the eat animation time to play before the sheep moves.
 			Invoke ("OnGoToShave", 2.5f);
 		} else {

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GALTEVIO;
 
 // 做面包小游戏。
 public class P009Scene : PBase

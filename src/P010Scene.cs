@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DataManager;
 using Holoville.HOTween;
 
 // [P010]动物饲料
@@ -685,8 +684,8 @@ public class P010Scene : PBase
 			PBase.SceneParamCallback == "SheepFeed")
 		{
 			string page = PBase.SceneParamCallback.Replace("Feed", "P003");
-			DataCenter.SetGameLastPlayTime(page);
-			DataCenter.Task.CompletePopupTask(page);
+			DataManager.DataCenter.SetGameLastPlayTime(page);
+			DataManager.DataCenter.Task.CompletePopupTask(page);
 		}
 
 		CompleteGame(0.4f);
@@ -700,7 +699,7 @@ public class P010Scene : PBase
 
 		base.DoTakeGameRewards(rewardsPosWorld);
 		
-		DataCenter.Coins.AddCoins(m_feedTemplate.Coins, rewardsPosWorld);
-		DataCenter.Repertory.AddGoods(m_feedTemplate.GoodsId, m_feedTemplate.GoodsCount, rewardsPosWorld);
+		DataManager.DataCenter.Coins.AddCoins(m_feedTemplate.Coins, rewardsPosWorld);
+		DataManager.DataCenter.Repertory.AddGoods(m_feedTemplate.GoodsId, m_feedTemplate.GoodsCount, rewardsPosWorld);
 	}
 }

@@ -42,7 +42,7 @@ public class RailingPig : RailingAnimal
 		base.OnRailingClick();
 
         // Game guide processing.
-        if (DataManager.DataCenter.GameGuide.Phase == GameGuidePhase.FeedAnimalP001)
+        if (DataManager.DataCenter.GameGuide.Phase == DataCenter.GameGuidePhase.FeedAnimalP001)
         {
             GameGuide.Current.SetMaskCenterClickable(false);
 

@@ -313,7 +313,7 @@ public class RailingPlantLand : RailingBase
             trans.particleEmitter.emit = false;
 
 
-		DataCenter.PlantStatus plantStatus = DataCenter.PlantStatus.Reap;
+		DataCenter.PlantStatus plantStatus = DataCenter.PlantStatus.Mature;
 		string prefabResourcePath = "Entity/Plant/Prefab/" + data.PlantName + string.Format("_{0:D3}", (int)plantStatus);
 		GameObject plantPrefab = Instantiate(Resources.Load(prefabResourcePath) as GameObject) as GameObject;
 		plantPrefab.name = "plant";

@@ -36,6 +36,14 @@ public class TaskCenter : MonoBehaviour
         Charge = 2,
     }
 
+    /// <summary>
+    /// Nodes of the "CarPath" path: the guide's drive starts at node 2 (GetGameGuideCarPathPos).
+    /// </summary>
+    public enum CarPathIndex
+    {
+        sBegin = 2,
+    }
+
     #endregion
 
     #region "Global Static"
@@ -155,7 +163,7 @@ public class TaskCenter : MonoBehaviour
             (task.HavePopupTask && (DateTime.Now - task.StartPopupTaskTime).TotalMinutes > m_popupTaskMaxTime))
         {
             // 游戏介绍之后才弹出任务
-            if (DataManager.DataCenter.GameGuide.Phase > DataCenter.GameGuidePhase.sDoneCarTaskSell)
+            if (DataManager.DataCenter.GameGuide.Phase > DataCenter.GameGuidePhase.sBeginViewFriend)
             {
                 // Random
                 Dictionary<string, BuildPopupTaskTemplate>.KeyCollection keyColl = BuildPopupTaskTemplate.Dic().Keys;
@@ -435,7 +443,7 @@ public class TaskCenter : MonoBehaviour
         bool purchased = Common.IsInAppPurchasedAny();
         // Tutorial players get the two fixed templates, each needing one item, regardless of
         // purchases.
-        bool isNoob = DataManager.DataCenter.GameGuide.Phase < DataCenter.GameGuidePhase.sDoneCarTaskSell;
+        bool isNoob = DataManager.DataCenter.GameGuide.Phase < DataCenter.GameGuidePhase.sBeginViewFriend;
         if (isNoob)
         {
             taskTemList.Add(TaskTemplate.Tem("M002"));
