@@ -1071,8 +1071,9 @@ public class DataCenter
         sBeginViewFriend,
         sBeginDecorate,
         sCompleted,
-        sEnterP001,
-        FeedAnimalP001
+        // The opening step's pig-pen prompt and its P001 game: nothing sets a phase of their own.
+        sEnterP001 = sStart,
+        FeedAnimalP001 = sStart
     }
 
     public class GameGuideData

@@ -2,47 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Cow state
-/// </summary>
-public enum CowState
-{
-	/// <summary>
-	/// normal state
-	/// </summary>
-	idle = 0,
-	
-	/// <summary>
-	/// V sign
-	/// </summary>
-	victory = 1,
-	
-	/// <summary>
-	/// feel happy
-	/// </summary>
-	happy = 2,
-	
-	/// <summary>
-	/// get angry
-	/// </summary>
-	getangry = 3,
-	
-	/// <summary>
-	/// anger state
-	/// </summary>
-	angry = 4,
-	
-	/// <summary>
-	/// walk state
-	/// </summary>
-	Walk = 5,
-	
-	// milk cow state
-	MilkCow = 6,
-	
-	// enjoy milk cow state
-	enjoy = 7,
-}
-/// <summary>
 /// P005 cow.
 /// </summary>
 public class P005Cow : Entity
@@ -55,7 +14,7 @@ public class P005Cow : Entity
 	/// <summary>
 	/// cow current state
 	/// </summary>
-	protected CowState mCurrentState = CowState.idle;
+	protected CowState mCurrentState = CowState.none;
 	
 	/// <summary>
 	///Cow animation.

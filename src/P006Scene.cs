@@ -27,7 +27,7 @@ public class P006Scene : PBase
     public P006CrazyModePanel CrazyPanel = null;
     public Scratch ScratchObject = null;
     public UISprite Miss = null;
-    protected P006GameState mState = P006GameState.None;
+    protected P006GameState mState = P006GameState.Ready;
     protected P006Plant mLastTouchPlant = null;
     protected Animator mTrack = null;
     protected ArrowsPromptObject mDropTips = null;

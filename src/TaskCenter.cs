@@ -95,7 +95,7 @@ public class TaskCenter : MonoBehaviour
         if (task.CurrentTaskStatus == DataCenter.TaskStatus.None)
         {
             // 新手引导初始阶段不开车
-            if (DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.sBeginCarTask)
+            if (DataManager.DataCenter.GameGuide.Phase != DataCenter.GameGuidePhase.sStart)
             {
                 NewTask(true);
             }

@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         Host.PersistentDataPath = SaveFolder;
         SetStatic(typeof(DataManager), "s_dataCenter", null);
+        ((Dictionary<string, float>)GetStatic(typeof(DataCenter), "s_gameTimeDict")).Clear();
         ((HashSet<string>)GetStatic(typeof(Services.Billing), "s_purchased")).Clear();
         PBase.SceneParam = string.Empty;
         PBase.SceneParamCallback = string.Empty;

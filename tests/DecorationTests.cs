@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+// The home scene of HomeFarmTests: its camera puts the ground's origin at the screen's centre
+// (512, 384), 76.8 screen pixels a metre.
+public class DecorationTests : GameTest
+{
+    const string Swing = "HomeScene/Decorate/sc_dec_009";   // 200 coins, sells for 170
+    const string Fence = "HomeScene/Decorate/sc_dec_fence_01";
+
+    DataCenter m_data;
+    HomeScene m_home;
+
+    public DecorationTests()
+    {
+        m_data = OpenSave();
+        m_data.GameGuide.Phase = DataCenter.GameGuidePhase.sCompleted;
+        Prefab(Swing).AddComponent<BoxCollider>();
+        Prefab(Fence).AddComponent<BoxCollider>();
+    }
+
+    void OpenHome()
+    {
+        m_home = HomeFarmTests.MakeHomeScene();
+        Host.Run(1f);
+    }
+
+    // Opens the store and drags its swing out onto the ground at (3, 1).
+    Decorate DragSwingOut()
+    {
+        HomeFarmTests.Touch(GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate"), "OnClick", null, 0, 0);
+        Host.Run(0.5f);
+        GameObject item = GameObject.Find("UI Root/Screen_Left/DecorateStore/ScrollView/ScrollView_1/sc_dec_009");
+        HomeFarmTests.Touch(item, "OnPress", true, 100, 440);
+        HomeFarmTests.Touch(item, "OnDragStart", null, 160, 440);
+        HomeFarmTests.Touch(item, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        HomeFarmTests.Touch(item, "OnDragEnd", null, 742.4f, 460.8f);
+        HomeFarmTests.Touch(item, "OnPress", false, 742.4f, 460.8f);
+        Host.RunFrame();
+        return System.Array.Find(Object.FindObjectsOfType<Decorate>(), d => d.name == "sc_dec_009");
+    }
+
+    // Job 5: an item dragged out of the store costs its price and, once let go, is saved where
+    // it stands.
+    [Fact]
+    public void DraggingAStoreItemOutBuysItAndSavesItWhereItStands()
+    {
+        m_data.Coins.AddCoins(500, Vector3.zero, false, false, false);
+        OpenHome();
+
+        Decorate swing = DragSwingOut();
+        m_home.SendMessage("OnScreenClick");
+        Host.Run(0.5f);
+
+        Assert.Equal(300, m_data.Coins.GetTotalCoins());
+        Assert.True(m_data.Decorate.IsOwnedDecorate("sc_dec_009"));
+        DataCenter.DecorateInfo row = Assert.Single(m_data.Decorate.GetAllDecorate());
+        Assert.Equal(Swing, row.prefab);
+        Assert.Equal(3f, row.position.x, 3);
+        Assert.Equal(1f, row.position.z, 3);
+        Assert.Equal(row.id, swing.DbId);
+    }
+
+    // Job 6: a decoration held, dragged 2 m, turned and let go, and another one sold, are kept
+    // so in the save file.
+    [Fact]
+    public void MovedTurnedAndSoldDecorationsAreKeptInTheSaveFile()
+    {
+        int moved = m_data.Decorate.InsertDecorate(Fence, new Vector3(1, 0, 1), Vector3.zero);
+        m_data.Decorate.InsertDecorate(Swing, new Vector3(-3, 0, -2), Vector3.zero);
+        OpenHome();
+
+        GameObject fence = GameObject.Find("sc_dec_fence_01");
+        HomeFarmTests.Touch(fence, "OnPress", true, 588.8f, 460.8f);
+        Host.Run(1f);
+        HomeFarmTests.Touch(fence, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        HomeFarmTests.Touch(fence, "OnPress", false, 742.4f, 460.8f);
+        PressToolbarButton("ToolbarDecorate", "ButtonRotate");
+        Host.Run(0.5f);
+        m_home.SendMessage("OnScreenClick");
+        Host.Run(0.5f);
+
+        HomeFarmTests.Touch(GameObject.Find("sc_dec_009"), "OnPress", true, 281.6f, 230.4f);
+        Host.Run(1f);
+        PressToolbarButton("ToolbarDecorate2", "ButtonDelete");
+        Assert.Equal("You'll get 170G by selling this, are you sure?", HomeFarmTests.Answer("ButtonYES"));
+        Host.Run(0.5f);
+
+        Assert.Equal(170, m_data.Coins.GetTotalCoins());
+        Assert.Null(GameObject.Find("sc_dec_009"));
+        m_data.CloseDb();
+        SetStatic(typeof(DataManager), "s_dataCenter", null);
+        DataCenter.DecorateInfo row = Assert.Single(OpenSave().Decorate.GetAllDecorate());
+        Assert.Equal(moved, row.id);
+        Assert.Equal(3f, row.position.x, 3);
+        Assert.Equal(1f, row.position.z, 3);
+        Assert.Equal(270f, row.rotation.y, 3);
+    }
+
+    // What the decoration's toolbar sends when one of its buttons is pressed.
+    static void PressToolbarButton(string toolbar, string button)
+    {
+        var events = GameObject.Find("UI Root/Screen_Center/" + toolbar).GetComponent<WJNGUIEventDelegate>();
+        Click(HomeFarmTests.Make(events.gameObject, button), events.EventTarget, events.OnClickMethod);
+    }
+}

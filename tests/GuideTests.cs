@@ -1,0 +1,112 @@
+using UnityEngine;
+using Xunit;
+
+public class GuideTests : GameTest
+{
+    /// <summary>The guide prefab: the mask with its border sprites, the talk panel and the hand.</summary>
+    static void MakeGuidePrefab()
+    {
+        GameObject prefab = Prefab("UI/Common/Prefabs/GameGuide", "Mask/Top", "Mask/Bottom", "Mask/Left",
+            "Mask/Right", "Mask/Center", "Talk/Text", "Hand");
+        var guide = prefab.AddComponent<GameGuide>();
+        Transform mask = prefab.transform.Find("Mask");
+        guide.MaskGameObject = mask.gameObject;
+        guide.SpriteTop = mask.Find("Top").gameObject.AddComponent<UISprite>();
+        guide.SpriteBottom = mask.Find("Bottom").gameObject.AddComponent<UISprite>();
+        guide.SpriteLeft = mask.Find("Left").gameObject.AddComponent<UISprite>();
+        guide.SpriteRight = mask.Find("Right").gameObject.AddComponent<UISprite>();
+        guide.SpriteCenter = mask.Find("Center").gameObject.AddComponent<UISprite>();
+        guide.CenterCollider = guide.SpriteCenter.gameObject.AddComponent<BoxCollider>();
+        guide.TalkGameObject = prefab.transform.Find("Talk").gameObject;
+        guide.TalkGameObject.AddComponent<UISprite>();
+        guide.TalkGameObject.SetActive(false);
+        guide.TalkLabelText = guide.TalkGameObject.transform.Find("Text").gameObject.AddComponent<UILabel>();
+        guide.TalkLabelText.gameObject.AddComponent<TypewriterEffect>();
+        guide.SpriteHand = prefab.transform.Find("Hand").gameObject.AddComponent<UISprite>();
+    }
+
+    static void AssertMaskOn(Transform target)
+    {
+        Vector3 mask = GameGuide.Current.MaskGameObject.transform.position;
+        Assert.True((mask - target.position).magnitude < 1e-4f, mask + " is not on " + target.name);
+    }
+
+    // Job 17: after the bread game the guide points at Ready; the delivery takes the short path,
+    // and collecting the gold moves the guide on to the friends' farms.
+    [Fact]
+    public void TheGuidesDeliveryLeadsOnToTheFriendsFarms()
+    {
+        DataCenter data = OpenSave();
+        data.GameGuide.Phase = DataCenter.GameGuidePhase.sBeginCarTaskSell;   // as P009 leaves it
+        TaskTests.SetTask(("M002", 1), ("M008", 1));
+        data.Repertory.AddGoods("S004", 1, Vector3.zero);
+        data.Repertory.AddGoods("S007", 1, Vector3.zero);
+        MakeGuidePrefab();
+        TaskCenter center = TaskTests.MakeTaskCenter();
+        var friend = new GameObject("ButtonFriend");
+        friend.transform.parent = HomeFarmTests.Make("UI Root/Screen_BottomRight").transform;
+        friend.transform.localPosition = new Vector3(400, -300, 0);
+        Host.Run(2.5f);
+        AssertMaskOn(GameObject.Find("UI Root/Screen_Center/TaskDialog/Content/ButtonReady").transform);
+
+        TaskTests.PressDialogButton("ButtonReady");
+        Host.Run(8f);
+        Assert.Equal(DataCenter.TaskStatus.Award, data.Task.CurrentTaskStatus);
+        center.Car.SendMessage("OnClick");
+        Host.Run(5f);
+        Assert.Equal(DataCenter.GameGuidePhase.sBeginViewFriend, data.GameGuide.Phase);
+        Assert.Equal(GameGuideTemplate.Tem("Home", "5").Text, GameGuide.Current.TalkLabelText.text);
+        AssertMaskOn(friend.transform);
+        Assert.Equal(0, data.Repertory.GetGoodsCount("S007"));
+    }
+
+    // Back home after P001 the car brings the guide's task and the guide points at it; opening the
+    // decoration store at the last step ends the guide.
+    [Fact]
+    public void TheHomeSceneStepsToTheCarAndEndsAtTheDecorationStore()
+    {
+        DataCenter data = OpenSave();
+        data.GameGuide.Phase = DataCenter.GameGuidePhase.sBeginCarTask;
+        MakeGuidePrefab();
+        HomeFarmTests.MakeHomeScene();
+        TaskTests.MakeTaskCenter();
+        Host.Run(10f);
+        Assert.Equal(DataCenter.GameGuidePhase.sWaitCarTask, data.GameGuide.Phase);
+        Assert.Equal(GameGuideTemplate.Tem("Home", "4").Text, GameGuide.Current.TalkLabelText.text);
+        Assert.Equal("M002", data.Task.GetCurrentTaskItems()[0].TaskItemId);
+        AssertMaskOn(GameObject.Find("UI Root/ToolbarCarTask/ButtonCarTask").transform);
+
+        data.GameGuide.Phase = DataCenter.GameGuidePhase.sBeginDecorate;   // as the friend's farm leaves it
+        GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate").SendMessage("OnClick");
+        Host.Run(1f);
+        Assert.Equal(DataCenter.GameGuidePhase.sCompleted, data.GameGuide.Phase);
+        Assert.False(GameGuide.Current.gameObject.activeSelf);
+    }
+
+    // The opening step: after "click the pigsty", clicking the pig pen points the guide at its
+    // P001 button.
+    [Fact]
+    public void AtTheOpeningTheGuidePointsFromThePigPenToItsGame()
+    {
+        OpenSave();
+        MakeGuidePrefab();
+        HomeFarmTests.MakeHomeScene();
+        TaskTests.MakeTaskCenter();
+        GameObject toolbar = GameObject.Find("UI Root/Screen_Center/ToolbarAnimal");
+        foreach (string button in new[] { "P001", "P002", "P003", "P004", "P005", "Fence" })
+        {
+            GameObject b = HomeFarmTests.Make(toolbar, "Button" + button);
+            b.transform.localPosition = new Vector3(100 * button.Length, 100, 0);
+            HomeFarmTests.Make(toolbar, "Label/Label" + button).AddComponent<UILabel>().gameObject.AddComponent<RailingToolbarLabel>();
+        }
+        Host.Run(1f);
+        GameGuide.InitAndShow();
+
+        GameObject pen = GameObject.Find("Art/scene_land/animal/an_pigpen");
+        UICamera.currentTouch = new UICamera.MouseOrTouch();
+        pen.SendMessage("OnPress", true);
+        pen.SendMessage("OnClick");
+        Host.Run(1.5f);
+        AssertMaskOn(toolbar.transform.Find("ButtonP001"));
+    }
+}

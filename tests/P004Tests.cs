@@ -1,0 +1,166 @@
+using UnityEngine;
+using Holoville.HOTween.Path;
+using Xunit;
+
+public class P004Tests : GameTest
+{
+    // Where the sheep stands at the end of each of its paths, on the main camera's axis.
+    static readonly Vector3 AtSheep = Vector3.zero;
+
+    P004Scene mScene;
+    P004Sheep mSheep;
+
+    public override void Dispose()
+    {
+        UICamera.currentTouch = null;
+        base.Dispose();
+    }
+
+    static GameObject Make(string name, Transform parent)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent;
+        return go;
+    }
+
+    // The sheep's model: two fleece layers, a wound and a loose tuft; its parent walks the paths
+    // and its grandparent holds the cleaner and the wool that falls.
+    static P004Sheep MakeSheep(Transform ground)
+    {
+        var sheep = Make("Sheep", Make("SheepRoot", ground).transform);
+        Make("body_001", sheep.transform).AddComponent<SkinnedMeshRenderer>();
+        Make("body_002", sheep.transform).AddComponent<SkinnedMeshRenderer>();
+        Make("shangkou0_1", sheep.transform).AddComponent<MeshRenderer>();
+        Make("yangmao0_1", sheep.transform).AddComponent<MeshRenderer>();
+        sheep.AddComponent<Animation>();
+        return sheep.AddComponent<P004Sheep>();
+    }
+
+    static T Tool<T>(string name, Transform parent) where T : DragItem
+    {
+        T tool = Make(name, parent).AddComponent<T>();
+        tool.TriggerPoint = tool.gameObject;
+        return tool;
+    }
+
+    // The objects the P004 scene file holds, wired as the scene wires them.
+    void MakeScene()
+    {
+        var uiRoot = MakeUIRoot();
+        Camera.main.transform.position = new Vector3(0, 0, -10);
+        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
+        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
+        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        for (int i = 1; i <= 4; i++)
+            Prefab("Entity/Prefab/yangmao" + i).AddComponent<MeshRenderer>();
+        foreach (string path in new[] { "HoPathEnter", "HoPathRun", "HoPathGoToShave", "HoPathLeave", "HoPathVictory", "HoPathGoToSrcPos" })
+            new GameObject(path).AddComponent<HOPath>().Points = new[] { new Vector3(1, 0, 0), AtSheep };
+
+        var ground = new GameObject("SheepGround");
+        mSheep = MakeSheep(ground.transform);
+        var cleaner = Make("Cleaner", ground.transform);
+        foreach (string part in new[] { "point", "sheep_absorber_001", "pCylinder11" })
+            Make(part, cleaner.transform);
+        new GameObject("ColliderControl");
+
+        var basket = new GameObject("CarrotBasket");
+        basket.transform.position = new Vector3(-3, -2, 0);
+        for (int i = 1; i <= 3; i++)
+            Make("plant_carrot" + i, basket.transform).AddComponent<MeshRenderer>();
+        var locator = new GameObject("CarrotLocator");
+        locator.transform.position = new Vector3(-1, -2, 0);
+        locator.AddComponent<ParticleControl>();
+        locator.AddComponent<BoxCollider>();
+
+        var grainer = Tool<P004Grainer>("Grainer", uiRoot.transform);
+        grainer.Animation = Make("skeleton", grainer.transform).AddComponent<SkeletonAnimation>();
+        grainer.Fx = Make("fx", grainer.transform).AddComponent<ParticleControl>();
+        var bar = Make("ToolBar", uiRoot.transform).AddComponent<P004ToolBar>();
+        bar.Stick = Tool<P004Stick>("Stick", bar.transform);
+        bar.Scissor = Tool<P004Scissor>("Scissor", bar.transform);
+        bar.Scissor.SkeletonAni = Make("skeleton", bar.Scissor.transform).AddComponent<SkeletonAnimation>();
+        bar.Scissor.Icon = Make("icon", bar.Scissor.transform).AddComponent<UISprite>();
+
+        var go = new GameObject("P004Scene");
+        go.SetActive(false);
+        mScene = go.AddComponent<P004Scene>();
+        mScene.Sheep = mSheep;
+        mScene.CarrotBasket = basket.AddComponent<P004CarrotBasket>();
+        mScene.Grainer = grainer;
+        mScene.ToolBar = bar;
+        mScene.Cleaner = cleaner.AddComponent<P004Cleaner>();
+        go.SetActive(true);
+
+        UICamera.currentTouch = new UICamera.MouseOrTouch();
+        UICamera.currentTouchID = 1;
+        Host.Run(1f);
+    }
+
+    // NGUI's messages for one finger: press and drag start, then one drag a frame with the tool's
+    // tip held at a point.
+    static void Press(DragObject tool)
+    {
+        tool.SendMessage("OnPress", true);
+        tool.SendMessage("OnDragStart");
+    }
+
+    static void DragAt(DragObject tool, Vector3 at, int times = 1)
+    {
+        for (int i = 0; i < times; i++)
+        {
+            tool.transform.position = at;
+            tool.SendMessage("OnDrag", Vector2.zero);
+            Host.RunFrame();
+        }
+    }
+
+    // Job 23: fed a carrot the sheep comes to be shorn (if it runs off between the layers it is
+    // fed again); its tuft is trimmed and its wound treated, it walks off, the fallen wool is
+    // vacuumed and the game ends with its rewards and clears the pen's popup task.
+    [Fact]
+    public void FedShornCuredAndCleanedSheepGivesTheRewardsAndClearsThePopupTask()
+    {
+        DataCenter data = OpenSave();
+        data.Task.CurrentPopupTask = "SheepP004";
+        PBase.SceneParam = "Sheep";
+        MakeScene();
+        GameObject locator = GameObject.Find("CarrotLocator");
+
+        for (int carrot = 1; !mSheep.IsShaveFinish(); carrot++)
+        {
+            Assert.True(carrot <= 2);
+            var food = GameObject.Find("plant_carrot" + carrot).GetComponent<DragObject>();
+            Press(food);
+            DragAt(food, locator.transform.position);
+            Host.Run(12f);
+            Press(mScene.Grainer);
+            DragAt(mScene.Grainer, AtSheep, 220);
+        }
+        Host.Run(2f);
+
+        P004ToolBar bar = mScene.ToolBar;
+        Press(bar.Scissor);
+        DragAt(bar.Scissor, AtSheep);
+        Assert.False(mSheep.IsHealth());
+        Press(bar.Stick);
+        DragAt(bar.Stick, AtSheep, 25);
+        Assert.True(mSheep.IsHealth());
+        Host.Run(8f);
+
+        Transform ground = mSheep.transform.parent.parent;
+        Assert.NotNull(ground.Find("wool"));
+        Press(mScene.Cleaner);
+        foreach (Transform wool in ground)
+            if (wool.name == "wool")
+                DragAt(mScene.Cleaner, wool.position);
+        Assert.False(mScene.Cleaner.IsClean);
+        DragAt(mScene.Cleaner, AtSheep);
+        Assert.True(mScene.Cleaner.IsClean);
+        Host.Run(10f);
+
+        Assert.Equal(120, data.Coins.GetTotalCoins());
+        Assert.Equal(1, data.Repertory.GetGoodsCount("S006"));
+        Assert.False(data.Task.HavePopupTask);
+        Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
+    }
+}

@@ -1,0 +1,141 @@
+using UnityEngine;
+using Xunit;
+
+public class P010Tests : GameTest
+{
+    static readonly string[] Plants = { "Corn", "Carrot", "Wheat", "Apple", "Potato" };
+
+    P010Scene m_scene;
+
+    static GameObject Make(string name, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent;
+        return go;
+    }
+
+    public override void Dispose()
+    {
+        UICamera.currentTouch = null;
+        base.Dispose();
+    }
+
+    // The objects the P010 scene file holds: the feed machine (its door ahead of the main
+    // camera), the bag, the basket of plants, the feed panel, the progress bar, the dialog.
+    void MakeScene()
+    {
+        var uiRoot = MakeUIRoot().transform;
+        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
+        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
+        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        Prefab("UI/Common/Prefabs/LockedMask").AddComponent<WJNGUIEventDelegate>();
+        StoreTests.FurnishMessageBox();
+
+        Make("make_feed").AddComponent<ParticleEmitter>();
+        var art = Make("Art").transform;
+        var machine = Make("sc_machine_003", art);
+        machine.AddComponent<Animation>();
+        var door = Make("door", machine.transform);
+        door.AddComponent<BoxCollider>();
+        door.transform.position = new Vector3(0, 0, 10);
+        Make("hand", machine.transform);
+        var bag = Make("sc_machine_003_bag", art);
+        bag.AddComponent<Animation>();
+        foreach (string part in new[] { "polySurface53", "polySurface55", "polySurface56", "polySurface57" })
+            Make(part, bag.transform);
+        var shelf = Make("shelf", Make("sc_basket", art).transform).transform;
+        foreach (string plant in Plants)
+        {
+            var row = Make(plant, shelf).transform;
+            for (int i = 1; i <= 3; i++)
+            {
+                var go = Make("plant_" + plant, row);
+                go.transform.position = new Vector3(0, 0, 5);
+                go.AddComponent<MeshRenderer>();
+            }
+        }
+        Make("plane", Make("DragCollider").transform);
+
+        var panel = Make("FeedPanel", uiRoot);
+        for (int i = 1; i <= 3; i++)
+        {
+            Make("SpritePlant" + i, panel.transform).AddComponent<UISprite>();
+            Make("LabelPlant" + i, panel.transform).AddComponent<UILabel>();
+            Make("SpriteOK" + i, panel.transform).SetActive(false);
+            Make("effect" + i, panel.transform).SetActive(false);
+        }
+        var slider = Make("SliderProgress", uiRoot).AddComponent<UISlider>();
+        var dialog = Make("SelectFeedDialog", uiRoot);
+        Make("Content", dialog.transform);
+        dialog.SetActive(false);
+
+        var scene = Make("P010Scene");
+        scene.SetActive(false);
+        m_scene = scene.AddComponent<P010Scene>();
+        m_scene.FeedPanel = panel;
+        m_scene.SliderProgress = slider;
+        m_scene.SelectFeedDialog = dialog;
+        scene.SetActive(true);
+        UICamera.currentTouch = new UICamera.MouseOrTouch();
+        UICamera.currentTouchID = 1;
+        Host.RunFrame();
+    }
+
+    // Drags a plant by nothing while it lies over the door, and lets it go.
+    static void Drop(GameObject go)
+    {
+        go.SendMessage("OnPress", true);
+        go.SendMessage("OnDragStart");
+        go.SendMessage("OnDrag", Vector2.zero);
+        go.SendMessage("OnPress", false);
+    }
+
+    // Job 28: the pig's feed, mixed and cranked, goes home with the pig pen's callback; the home
+    // farm then feeds the pigs with it.
+    [Fact]
+    public void FinishedFeedGoesHomeAndFeedsThePen()
+    {
+        Services.Billing.MarkPurchasedForTest(Common.GetLockIapId("_unlockAll_"));
+        var data = OpenSave();
+        data.GameGuide.Phase = DataCenter.GameGuidePhase.sCompleted;
+        data.Task.CurrentPopupTask = "PigP003";
+        data.Repertory.UseGoods("S014", 1);
+        Common.OpenGame("P010", "Pig", "PigFeed");
+        MakeScene();
+        Host.Run(1f);
+        Assert.Null(GameObject.Find("UI Root/LockedMask"));
+
+        GameObject.Find("Art/sc_machine_003/door").SendMessage("OnClick");
+        Host.Run(2f);
+        var template = (P010FeedTemplate)typeof(P010Scene).GetField("m_feedTemplate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_scene);
+        foreach (string plant in Plants)
+        {
+            int need = (int)typeof(P010FeedTemplate).GetField(plant).GetValue(template);
+            Transform row = GameObject.Find("Art/sc_basket/shelf/" + plant).transform;
+            for (int i = 0; i < need; i++)
+                Drop(row.GetChild(i).gameObject);
+            Host.Run(0.5f);
+        }
+        Host.Run(2f);
+        GameObject hand = GameObject.Find("Art/sc_machine_003/hand");
+        for (int i = 0; i < 10; i++)
+        {
+            hand.SendMessage("OnDrag", new Vector2(0, 2000));
+            Host.Run(0.2f);
+        }
+        Host.Run(6f);
+
+        Assert.Equal(1, data.Repertory.GetGoodsCount("S014"));
+        Assert.Equal(string.Empty, data.Task.CurrentPopupTask);
+        Assert.Equal("P010", PBase.SceneParam);
+        Assert.Equal("PigFeed", PBase.SceneParamCallback);
+
+        // The home scene, started with those parameters, feeds the pigs the new feed.
+        int coins = data.Coins.GetTotalCoins();
+        HomeFarmTests.MakeHomeScene();
+        HomeFarmTests.Make("UI Root/Screen_Center/ToolbarPopupTask").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
+        Host.Run(9f);
+        Assert.Equal(0, data.Repertory.GetGoodsCount("S014"));
+        Assert.True(data.Coins.GetTotalCoins() > coins);
+    }
+}
