@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static HomeFarmTests;
 
 // The home scene of HomeFarmTests: its camera puts the ground's origin at the screen's centre
 // (512, 384), 76.8 screen pixels a metre.
@@ -21,23 +22,42 @@ public class DecorationTests : GameTest
 
     void OpenHome()
     {
-        m_home = HomeFarmTests.MakeHomeScene();
+        m_home = MakeHomeScene();
         Host.Run(1f);
     }
 
     // Opens the store and drags its swing out onto the ground at (3, 1).
-    Decorate DragSwingOut()
+    Decorate DragSwingOut(bool blocked = false)
     {
-        HomeFarmTests.Touch(GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate"), "OnClick", null, 0, 0);
+        Touch(GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate"), "OnClick", null, 0, 0);
         Host.Run(0.5f);
         GameObject item = GameObject.Find("UI Root/Screen_Left/DecorateStore/ScrollView/ScrollView_1/sc_dec_009");
-        HomeFarmTests.Touch(item, "OnPress", true, 100, 440);
-        HomeFarmTests.Touch(item, "OnDragStart", null, 160, 440);
-        HomeFarmTests.Touch(item, "OnDrag", Vector2.zero, 742.4f, 460.8f);
-        HomeFarmTests.Touch(item, "OnDragEnd", null, 742.4f, 460.8f);
-        HomeFarmTests.Touch(item, "OnPress", false, 742.4f, 460.8f);
+        Touch(item, "OnPress", true, 100, 440);
+        Touch(item, "OnDragStart", null, 160, 440);
+        Touch(item, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        Host.RunFrame();
+        if (blocked)
+            Block();
+        Touch(item, "OnDragEnd", null, 742.4f, 460.8f);
+        Touch(item, "OnPress", false, 742.4f, 460.8f);
         Host.RunFrame();
         return System.Array.Find(Object.FindObjectsOfType<Decorate>(), d => d.name == "sc_dec_009");
+    }
+
+    // Holds the fence standing at (1, 1) until it lifts, and drags it 2 m east.
+    GameObject HoldAndDragFence()
+    {
+        GameObject fence = GameObject.Find("sc_dec_fence_01");
+        Touch(fence, "OnPress", true, 588.8f, 460.8f);
+        Host.Run(1f);
+        Touch(fence, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        return fence;
+    }
+
+    void TapGround()
+    {
+        m_home.SendMessage("OnScreenClick");
+        Host.Run(0.5f);
     }
 
     // Job 5: an item dragged out of the store costs its price and, once let go, is saved where
@@ -49,8 +69,7 @@ public class DecorationTests : GameTest
         OpenHome();
 
         Decorate swing = DragSwingOut();
-        m_home.SendMessage("OnScreenClick");
-        Host.Run(0.5f);
+        TapGround();
 
         Assert.Equal(300, m_data.Coins.GetTotalCoins());
         Assert.True(m_data.Decorate.IsOwnedDecorate("sc_dec_009"));
@@ -70,20 +89,15 @@ public class DecorationTests : GameTest
         m_data.Decorate.InsertDecorate(Swing, new Vector3(-3, 0, -2), Vector3.zero);
         OpenHome();
 
-        GameObject fence = GameObject.Find("sc_dec_fence_01");
-        HomeFarmTests.Touch(fence, "OnPress", true, 588.8f, 460.8f);
-        Host.Run(1f);
-        HomeFarmTests.Touch(fence, "OnDrag", Vector2.zero, 742.4f, 460.8f);
-        HomeFarmTests.Touch(fence, "OnPress", false, 742.4f, 460.8f);
+        Touch(HoldAndDragFence(), "OnPress", false, 742.4f, 460.8f);
         PressToolbarButton("ToolbarDecorate", "ButtonRotate");
         Host.Run(0.5f);
-        m_home.SendMessage("OnScreenClick");
-        Host.Run(0.5f);
+        TapGround();
 
-        HomeFarmTests.Touch(GameObject.Find("sc_dec_009"), "OnPress", true, 281.6f, 230.4f);
+        Touch(GameObject.Find("sc_dec_009"), "OnPress", true, 281.6f, 230.4f);
         Host.Run(1f);
         PressToolbarButton("ToolbarDecorate2", "ButtonDelete");
-        Assert.Equal("You'll get 170G by selling this, are you sure?", HomeFarmTests.Answer("ButtonYES"));
+        Assert.Equal("You'll get 170G by selling this, are you sure?", Answer("ButtonYES"));
         Host.Run(0.5f);
 
         Assert.Equal(170, m_data.Coins.GetTotalCoins());
@@ -97,10 +111,44 @@ public class DecorationTests : GameTest
         Assert.Equal(270f, row.rotation.y, 3);
     }
 
+    // Short coins buy nothing; an item let go where something stands is taken back unpaid; a
+    // decoration moved onto such a place goes back and its row stays.
+    [Fact]
+    public void ShortCoinsOrABlockedPlaceChangeNothing()
+    {
+        int id = m_data.Decorate.InsertDecorate(Fence, new Vector3(1, 0, 1), Vector3.zero);
+        m_data.Coins.AddCoins(100, Vector3.zero, false, false, false);
+        OpenHome();
+
+        Assert.Null(DragSwingOut());
+        Assert.Equal("Sorry, the coins are not enough. Hurry to earn more!", Answer("ButtonOK"));
+        m_data.Coins.AddCoins(400, Vector3.zero, false, false, false);
+        TapGround();
+        DragSwingOut(true);
+        TapGround();
+        Assert.Null(System.Array.Find(Object.FindObjectsOfType<Decorate>(), d => d.name == "sc_dec_009"));
+        Assert.Equal(500, m_data.Coins.GetTotalCoins());
+
+        GameObject fence = HoldAndDragFence();
+        Block();
+        TapGround();
+        Assert.Equal(1f, fence.transform.position.x, 3);
+        DataCenter.DecorateInfo row = Assert.Single(m_data.Decorate.GetAllDecorate());
+        Assert.Equal(id, row.id);
+        Assert.Equal(1f, row.position.x, 3);
+    }
+
+    // The placing plane touches another object, as the engine tells it.
+    static void Block()
+    {
+        var other = new GameObject("rock").AddComponent<BoxCollider>();
+        GameObject.Find("Art/MovingPlane").SendMessage("OnTriggerEnter", other);
+    }
+
     // What the decoration's toolbar sends when one of its buttons is pressed.
     static void PressToolbarButton(string toolbar, string button)
     {
         var events = GameObject.Find("UI Root/Screen_Center/" + toolbar).GetComponent<WJNGUIEventDelegate>();
-        Click(HomeFarmTests.Make(events.gameObject, button), events.EventTarget, events.OnClickMethod);
+        Click(Make(events.gameObject, button), events.EventTarget, events.OnClickMethod);
     }
 }

@@ -83,8 +83,8 @@ public class GuideTests : GameTest
         Assert.False(GameGuide.Current.gameObject.activeSelf);
     }
 
-    // The opening step: after "click the pigsty", clicking the pig pen points the guide at its
-    // P001 button.
+    // The opening step brings no car task yet; after "click the pigsty", clicking the pig pen
+    // points the guide at its P001 button.
     [Fact]
     public void AtTheOpeningTheGuidePointsFromThePigPenToItsGame()
     {
@@ -93,13 +93,14 @@ public class GuideTests : GameTest
         HomeFarmTests.MakeHomeScene();
         TaskTests.MakeTaskCenter();
         GameObject toolbar = GameObject.Find("UI Root/Screen_Center/ToolbarAnimal");
-        foreach (string button in new[] { "P001", "P002", "P003", "P004", "P005", "Fence" })
+        string[] buttons = { "P001", "P002", "P003", "P004", "P005", "Fence" };
+        for (int i = 0; i < buttons.Length; i++)
         {
-            GameObject b = HomeFarmTests.Make(toolbar, "Button" + button);
-            b.transform.localPosition = new Vector3(100 * button.Length, 100, 0);
-            HomeFarmTests.Make(toolbar, "Label/Label" + button).AddComponent<UILabel>().gameObject.AddComponent<RailingToolbarLabel>();
+            HomeFarmTests.Make(toolbar, "Button" + buttons[i]).transform.localPosition = new Vector3(100 * i - 200, 100, 0);
+            HomeFarmTests.Make(toolbar, "Label/Label" + buttons[i]).AddComponent<UILabel>().gameObject.AddComponent<RailingToolbarLabel>();
         }
         Host.Run(1f);
+        Assert.Equal(DataCenter.TaskStatus.None, DataManager.DataCenter.Task.CurrentTaskStatus);
         GameGuide.InitAndShow();
 
         GameObject pen = GameObject.Find("Art/scene_land/animal/an_pigpen");

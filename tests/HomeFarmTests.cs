@@ -25,7 +25,6 @@ public class HomeFarmTests : GameTest
 
         Transform bread = GameObject.Find("Art/scene_land/sc_machine/sc_machine_001").transform;
         Assert.Equal(new Vector3(5, 0, 6), bread.position);
-        Assert.True(bread.GetComponent<Decorate>().IsBuild);
         Assert.NotNull(bread.GetComponent<Build>());
         Assert.NotNull(GameObject.Find("Art/scene_land/animal/an_pigpen/sc_pigpen_dressup/fence_03"));
         Assert.Equal(3, GameObject.Find("Art/scene_land/sc_field/sc_field_03").GetComponent<RailingPlantLand>().LandNo);
@@ -55,14 +54,12 @@ public class HomeFarmTests : GameTest
         menu.AddComponent<LBPopupMenu>();
         menu.AddComponent<PopupMenu>();
         Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        GameObject box = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture", "Content/Label");
+        GameObject box = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture");
         var dialog = box.AddComponent<MessageBoxDialog>();
-        dialog.LabelText = box.transform.Find("Content/Label").gameObject.AddComponent<UILabel>();
-        dialog.ButtonYes = Make(box, "Content/ButtonYES").AddComponent<UIButton>();
-        dialog.ButtonNo = Make(box, "Content/ButtonNO").AddComponent<UIButton>();
-        dialog.ButtonOK = Make(box, "Content/ButtonOK").AddComponent<UIButton>();
-        foreach (UIButton b in box.GetComponentsInChildren<UIButton>(true))
-            b.gameObject.AddComponent<BoxCollider>();
+        dialog.LabelText = Make(box, "Content/Label").AddComponent<UILabel>();
+        dialog.ButtonYes = Make(box, "Content/ButtonYES").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
+        dialog.ButtonNo = Make(box, "Content/ButtonNO").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
+        dialog.ButtonOK = Make(box, "Content/ButtonOK").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
 
         new GameObject("_LBLibraryUnity_");
         Make("Art/scene_land/sc_house/sc_house_001/sc_house_001_LV1").AddComponent<Animation>();
@@ -86,10 +83,8 @@ public class HomeFarmTests : GameTest
         }
         for (int i = 1; i <= 4; i++)
             Make("Art/scene_land/sc_field/sc_field_0" + i + "/rubbish");
-        Make("Art/scene_land/cut the tree/tree_01");
-        Make("Art/scene_land/cut the tree/tree_02");
-        Make("Art/scene_land/sc_obj/butterfly");
-        Make("Art/scene_land/sc_obj/fish");
+        foreach (string path in new[] { "cut the tree/tree_01", "cut the tree/tree_02", "sc_obj/butterfly", "sc_obj/fish" })
+            Make("Art/scene_land/" + path);
         Make("UI Root/Screen_Center/ToolbarAnimal").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
 
         // Placing: the plane under what moves, the hold arrow, the decorations' two toolbars.

@@ -96,8 +96,8 @@ public class P001Tests : GameTest
         Host.Run(1f);
     }
 
-    // NGUI's messages for one finger: press and drag start, drags with the tool's tip held at a
-    // point, release.
+    // NGUI's messages for one finger: press and drag start, then drags with the tool's tip held
+    // at a point.
     static void Press(DragObject tool)
     {
         tool.SendMessage("OnPress", true);
@@ -114,13 +114,14 @@ public class P001Tests : GameTest
     }
 
     // Job 21: splinters and the stone pulled out into the hand, the smudge washed, the wounds
-    // sprayed and the fever injected cure the pig; the tag then ends the game with its rewards and
-    // clears the pen's popup task.
+    // sprayed and the fever injected cure the pig; the tag then ends the game with its rewards,
+    // clears the pen's popup task and, in the guide, moves it on to the car task.
     [Fact]
     public void CuredAndTaggedPigGivesTheRewardsAndClearsThePopupTask()
     {
         DataCenter data = OpenSave();
         data.Task.CurrentPopupTask = "PigP001";
+        data.GameGuide.Phase = DataCenter.GameGuidePhase.sEnterP001;
         PBase.SceneParam = "Pig";
         MakeScene();
         P001ToolBar bar = mScene.ToolBar;
@@ -158,6 +159,30 @@ public class P001Tests : GameTest
         Assert.Equal(1, data.Repertory.GetGoodsCount("S004"));
         Assert.False(data.Task.HavePopupTask);
         Assert.False(data.IsGameCDTimeout("PigP001"));
+        Assert.Equal(DataCenter.GameGuidePhase.sBeginCarTask, data.GameGuide.Phase);
         Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
+    }
+
+    // The tweezers must bring a splinter to the hand: let go before, it goes back in (the pig's
+    // pain passes). The spray reaches only wounds whose splinter is out.
+    [Fact]
+    public void DroppedSplinterGoesBackAndSprayWaitsForTheTweezers()
+    {
+        OpenSave();
+        MakeScene();
+        P001ToolBar bar = mScene.ToolBar;
+        Press(bar.Tweezers);
+        DragAt(bar.Tweezers, AtPig);
+        Assert.True(mPig.Wounds[1].IsClearDreg());
+        Assert.Equal(PigState.PigStatePain, mPig.CurrentState);
+        bar.Tweezers.SendMessage("OnPress", false);
+        Assert.False(mPig.Wounds[1].IsClearDreg());
+        Host.Run(2f);
+        Assert.Equal(PigState.PigStateUncomfortable, mPig.CurrentState);
+
+        Press(bar.Spray);
+        DragAt(bar.Spray, AtPig, 120);
+        Assert.True(mPig.Wounds[0].IsWiped());
+        Assert.False(mPig.Wounds[1].IsWiped() || bar.Spray.IsCompleted);
     }
 }

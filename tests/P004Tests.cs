@@ -163,4 +163,48 @@ public class P004Tests : GameTest
         Assert.False(data.Task.HavePopupTask);
         Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
     }
+
+    // The fleece comes off in two layers: the inner one shows and takes the strokes only once the
+    // outer one is shorn, 101 strokes each.
+    [Fact]
+    public void FleeceIsShornLayerByLayer()
+    {
+        P004Sheep sheep = MakeSheep(new GameObject("SheepGround").transform);
+        Host.RunFrame();
+        GameObject outer = sheep.QueryCurrentShavingObject();
+        Assert.Equal("body_001", outer.name);
+        for (int i = 0; i < 100; i++)
+            Assert.False(sheep.Shaving());
+        Assert.True(sheep.Shaving());
+        Assert.False(sheep.IsShaveFinish() || outer.GetComponent<BoxCollider>().enabled);
+        Host.Run(0.5f);
+
+        GameObject inner = sheep.QueryCurrentShavingObject();
+        Assert.Equal("body_002", inner.name);
+        Assert.True(inner.renderer.enabled && inner.GetComponent<BoxCollider>().enabled);
+        for (int i = 0; i < 100; i++)
+            sheep.Shaving();
+        Assert.False(sheep.IsShaveFinish());
+        Assert.True(sheep.Shaving() && sheep.IsShaveFinish());
+        Host.Run(0.5f);
+        Assert.Null(sheep.QueryCurrentShavingObject());
+    }
+
+    // A carrot let go away from the trough goes back to the basket, and the sheep runs on.
+    [Fact]
+    public void CarrotLeftAwayFromTheTroughIsNotEaten()
+    {
+        OpenSave();
+        MakeScene();
+        var food = GameObject.Find("plant_carrot1").GetComponent<DragObject>();
+        Vector3 start = food.transform.position;
+        Press(food);
+        DragAt(food, new Vector3(2, 2, 0));
+        food.SendMessage("OnPress", false);
+        Host.Run(12f);
+
+        Assert.Equal(start, food.transform.position);
+        Assert.True(food.GetComponent<Collider>().enabled);
+        Assert.Equal(SheepState.run, mSheep.CurrentState);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -59,7 +60,7 @@ public class P009Tests : GameTest
         foreach (string food in Foods)
         {
             var kind = Make(food, desk.transform);
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= 4; i++)
                 Make(food + "_" + i, kind.transform);
         }
         for (int i = 1; i <= 5; i++)
@@ -73,7 +74,11 @@ public class P009Tests : GameTest
             Make("effect" + i, panel.transform).SetActive(false);
         }
         var dialog = Make("SelectBreadDialog", uiRoot);
-        Make("ButtonBread1", Make("Content", dialog.transform).transform, true);
+        var content = Make("Content", dialog.transform);
+        for (int i = 1; i <= 6; i++)
+            Make("ButtonBread" + i, content.transform, true);
+        var clicks = dialog.AddComponent<WJNGUIEventDelegate>();
+        clicks.OnClickMethod = "OnSelectFeedButtonClick";
         dialog.SetActive(false);
 
         var go = Make("P009Scene");
@@ -82,6 +87,7 @@ public class P009Tests : GameTest
         m_scene.FoodDesk = desk;
         m_scene.FoodPanel = panel;
         m_scene.SelectBreadDialog = dialog;
+        clicks.EventTarget = go;
         go.SetActive(true);
         UICamera.currentTouch = new UICamera.MouseOrTouch();
         UICamera.currentTouchID = 1;
@@ -97,24 +103,46 @@ public class P009Tests : GameTest
         go.SendMessage("OnPress", false);
     }
 
-    // Job 27: the door opened, the bread's foods put in, the wood in the fire: the baked bread
-    // goes to the warehouse with its coins, and the foods used are gone from the desk.
-    [Fact]
-    public void BakedBreadGoesToTheWarehouse()
+    GameObject Food(string name)
     {
-        MakeScene("2");
-        Host.Run(1f);
+        Transform t = m_scene.FoodDesk.transform.Find(name.Remove(name.IndexOf('_')) + "/" + name);
+        return t == null ? null : t.gameObject;
+    }
+
+    string Label(int slot)
+    {
+        return m_scene.FoodPanel.transform.Find("LabelFood" + slot).GetComponent<UILabel>().text;
+    }
+
+    P009BreadTemplate Recipe()
+    {
+        return (P009BreadTemplate)typeof(P009Scene).GetField("m_breadTemplate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_scene);
+    }
+
+    // Job 27: a bread chosen in the dialog, the door opened, its foods put in, the wood in the
+    // fire: the foods are used up and the baked bread goes to the warehouse with its coins.
+    [Fact]
+    public void ChosenBreadIsBakedIntoTheWarehouse()
+    {
+        MakeScene("");
         int coins = DataManager.DataCenter.Coins.GetTotalCoins();
+        Host.Run(1f);
+        GameObject.Find("UI Root/SelectBreadDialog/Content/ButtonBread2").SendMessage("OnClick");
+        Host.Run(1f);
+        Assert.False(m_scene.SelectBreadDialog.activeSelf);
         m_door.SendMessage("OnClick");
         Host.Run(2f);
 
-        var template = (P009BreadTemplate)typeof(P009Scene).GetField("m_breadTemplate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_scene);
+        P009BreadTemplate recipe = Recipe();
+        Assert.Equal("S008", recipe.GoodsId);
         foreach (string food in Foods)
         {
-            int need = (int)typeof(P009BreadTemplate).GetField(food).GetValue(template);
+            int need = (int)typeof(P009BreadTemplate).GetField(food).GetValue(recipe);
             for (int i = 1; i <= need; i++)
-                Drop(m_scene.FoodDesk.transform.Find(food + "/" + food + "_" + i).gameObject);
+                Drop(Food(food + "_" + i));
             Host.Run(0.5f);
+            for (int i = 1; i <= 4; i++)
+                Assert.Equal(i > need, Food(food + "_" + i) != null);
         }
         Host.Run(3f);
         foreach (Transform wood in GameObject.Find("Art/sc_dynamic/sc_firewood").transform)
@@ -122,6 +150,52 @@ public class P009Tests : GameTest
         Host.Run(15f);
 
         Assert.Equal(1, DataManager.DataCenter.Repertory.GetGoodsCount("S008"));
-        Assert.Equal(coins + template.Coins, DataManager.DataCenter.Coins.GetTotalCoins());
+        Assert.Equal(coins + recipe.Coins, DataManager.DataCenter.Coins.GetTotalCoins());
+        Assert.Equal("LoadingScene", Application.loadedLevelName);
+        Assert.Equal("P009", PBase.SceneParam);
+    }
+
+    // A bread given by the scene parameter (a delivery task's) skips the dialog; a food the bread
+    // does not need, or one more than it needs, comes back uncounted.
+    [Fact]
+    public void OnlyTheBreadsFoodsGoIn()
+    {
+        MakeScene("1");
+        Host.Run(1f);
+        Assert.False(m_scene.SelectBreadDialog.activeSelf);
+        Assert.Equal(string.Empty, PBase.SceneParam);
+        m_door.SendMessage("OnClick");
+        Host.Run(2f);
+
+        P009BreadTemplate recipe = Recipe();
+        Assert.Equal("S007", recipe.GoodsId);
+        Assert.Equal("0/" + recipe.Flour, Label(1));
+        Drop(Food("BlueBerries_1"));
+        Host.Run(0.5f);
+        Assert.NotNull(Food("BlueBerries_1"));
+        for (int i = 1; i <= recipe.Flour + 1; i++)
+            Drop(Food("Flour_" + i));
+        Host.Run(0.5f);
+        Assert.Equal(recipe.Flour + "/" + recipe.Flour, Label(1));
+        Assert.NotNull(Food("Flour_" + (recipe.Flour + 1)));
+    }
+
+    // In the guide's car task the bread game cannot be left; once the bread is made, going home
+    // moves the guide on to selling it.
+    [Fact]
+    public void TheGuidesBreadCannotBeLeftAndMovesTheGuideOn()
+    {
+        StoreTests.FurnishMessageBox();
+        MakeScene("1");
+        DataManager.DataCenter.GameGuide.Phase = DataCenter.GameGuidePhase.sWaitCarTask;
+        SetStatic(typeof(LoadingScene), "ToSceneName", string.Empty);
+        m_scene.SendMessage("OnGobackClick");
+        Host.Run(1f);
+        Assert.Equal(GameGuideTemplate.Tem("P009", "1").Text, StoreTests.Answer("ButtonOK"));
+        Assert.Equal(string.Empty, GetStatic(typeof(LoadingScene), "ToSceneName"));
+
+        m_scene.SendMessage("OnGotoHomeScene");
+        Assert.Equal(DataCenter.GameGuidePhase.sBeginCarTaskSell, DataManager.DataCenter.GameGuide.Phase);
+        Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
     }
 }

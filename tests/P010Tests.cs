@@ -42,7 +42,7 @@ public class P010Tests : GameTest
         var bag = Make("sc_machine_003_bag", art);
         bag.AddComponent<Animation>();
         foreach (string part in new[] { "polySurface53", "polySurface55", "polySurface56", "polySurface57" })
-            Make(part, bag.transform);
+            Make(part, bag.transform).SetActive(part == "polySurface53");
         var shelf = Make("shelf", Make("sc_basket", art).transform).transform;
         foreach (string plant in Plants)
         {
@@ -66,7 +66,11 @@ public class P010Tests : GameTest
         }
         var slider = Make("SliderProgress", uiRoot).AddComponent<UISlider>();
         var dialog = Make("SelectFeedDialog", uiRoot);
-        Make("Content", dialog.transform);
+        var content = Make("Content", dialog.transform);
+        foreach (string animal in new[] { "Pig", "Cow", "Sheep" })
+            Make("Button" + animal, content.transform).AddComponent<BoxCollider>();
+        var clicks = dialog.AddComponent<WJNGUIEventDelegate>();
+        clicks.OnClickMethod = "OnSelectFeedButtonClick";
         dialog.SetActive(false);
 
         var scene = Make("P010Scene");
@@ -75,6 +79,7 @@ public class P010Tests : GameTest
         m_scene.FeedPanel = panel;
         m_scene.SliderProgress = slider;
         m_scene.SelectFeedDialog = dialog;
+        clicks.EventTarget = scene;
         scene.SetActive(true);
         UICamera.currentTouch = new UICamera.MouseOrTouch();
         UICamera.currentTouchID = 1;
@@ -88,6 +93,11 @@ public class P010Tests : GameTest
         go.SendMessage("OnDragStart");
         go.SendMessage("OnDrag", Vector2.zero);
         go.SendMessage("OnPress", false);
+    }
+
+    P010FeedTemplate Recipe()
+    {
+        return (P010FeedTemplate)typeof(P010Scene).GetField("m_feedTemplate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_scene);
     }
 
     // Job 28: the pig's feed, mixed and cranked, goes home with the pig pen's callback; the home
@@ -107,7 +117,7 @@ public class P010Tests : GameTest
 
         GameObject.Find("Art/sc_machine_003/door").SendMessage("OnClick");
         Host.Run(2f);
-        var template = (P010FeedTemplate)typeof(P010Scene).GetField("m_feedTemplate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_scene);
+        P010FeedTemplate template = Recipe();
         foreach (string plant in Plants)
         {
             int need = (int)typeof(P010FeedTemplate).GetField(plant).GetValue(template);
@@ -137,5 +147,41 @@ public class P010Tests : GameTest
         Host.Run(9f);
         Assert.Equal(0, data.Repertory.GetGoodsCount("S014"));
         Assert.True(data.Coins.GetTotalCoins() > coins);
+    }
+
+    // Unpaid, the game is behind the lock and the store is offered; declining it cancels the
+    // pen's hungry task and goes home without feeding.
+    [Fact]
+    public void UnpaidFeedGameIsLockedAndDecliningGoesHomeUnfed()
+    {
+        var data = OpenSave();
+        data.Task.CurrentPopupTask = "CowP003";
+        Common.OpenGame("P010", "Cow", "CowFeed");
+        MakeScene();
+        Assert.NotNull(GameObject.Find("UI Root/LockedMask"));
+        Host.Run(2.5f);
+
+        StoreTests.Answer("ButtonNO");
+        Assert.Equal(string.Empty, data.Task.CurrentPopupTask);
+        Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
+        Assert.Equal(string.Empty, PBase.SceneParamCallback);
+    }
+
+    // Opened from the feed building, the dialog's choice sets the recipe and the bag.
+    [Fact]
+    public void TheDialogsAnimalChoosesTheRecipeAndTheBag()
+    {
+        Services.Billing.MarkPurchasedForTest(Common.GetLockIapId("_unlockAll_"));
+        OpenSave();
+        MakeScene();
+        Host.Run(1f);
+        GameObject.Find("UI Root/SelectFeedDialog/Content/ButtonSheep").SendMessage("OnClick");
+        Host.Run(1f);
+
+        Assert.False(m_scene.SelectFeedDialog.activeSelf);
+        Assert.Equal("S013", Recipe().GoodsId);
+        Transform bag = GameObject.Find("Art/sc_machine_003_bag").transform;
+        Assert.True(bag.Find("polySurface57").gameObject.activeSelf);
+        Assert.False(bag.Find("polySurface55").gameObject.activeSelf);
     }
 }

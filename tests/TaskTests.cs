@@ -30,8 +30,13 @@ public class TaskTests : GameTest
         events.OnClickMethod = "OnTaskDialogButtonClick";
         GameObject content = dialog.transform.Find("Content").gameObject;
         content.transform.Find("LabelAwardCoins").gameObject.AddComponent<UILabel>();
-        foreach (string button in new[] { "ButtonReady", "ButtonClose", "ButtonGiveUp", "ButtonTaskItem1", "ButtonTaskItem2" })
-            Child(content, button).AddComponent<BoxCollider>();
+        string[] buttons = { "ButtonReady", "ButtonClose", "ButtonGiveUp", "ButtonTaskItem1", "ButtonTaskItem2" };
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            GameObject button = Child(content, buttons[i]);
+            button.AddComponent<BoxCollider>();
+            button.transform.localPosition = new Vector3(100 * i - 200, 100, 0);
+        }
         foreach (Transform item in new[] { content.transform.Find("ButtonTaskItem1"), content.transform.Find("ButtonTaskItem2") })
         {
             Child(item.gameObject, "Icon").AddComponent<UISprite>();
