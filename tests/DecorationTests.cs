@@ -29,17 +29,17 @@ public class DecorationTests : GameTest
     // Opens the store and drags its swing out onto the ground at (3, 1).
     Decorate DragSwingOut(bool blocked = false)
     {
-        Touch(GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate"), "OnClick", null, 0, 0);
+        TouchAt(GameObject.Find("UI Root/Screen_BottomLeft/ButtonDecorate"), "OnClick", null, 0, 0);
         Host.Run(0.5f);
         GameObject item = GameObject.Find("UI Root/Screen_Left/DecorateStore/ScrollView/ScrollView_1/sc_dec_009");
-        Touch(item, "OnPress", true, 100, 440);
-        Touch(item, "OnDragStart", null, 160, 440);
-        Touch(item, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        TouchAt(item, "OnPress", true, 100, 440);
+        TouchAt(item, "OnDragStart", null, 160, 440);
+        TouchAt(item, "OnDrag", Vector2.zero, 742.4f, 460.8f);
         Host.RunFrame();
         if (blocked)
             Block();
-        Touch(item, "OnDragEnd", null, 742.4f, 460.8f);
-        Touch(item, "OnPress", false, 742.4f, 460.8f);
+        TouchAt(item, "OnDragEnd", null, 742.4f, 460.8f);
+        TouchAt(item, "OnPress", false, 742.4f, 460.8f);
         Host.RunFrame();
         return System.Array.Find(Object.FindObjectsOfType<Decorate>(), d => d.name == "sc_dec_009");
     }
@@ -48,9 +48,9 @@ public class DecorationTests : GameTest
     GameObject HoldAndDragFence()
     {
         GameObject fence = GameObject.Find("sc_dec_fence_01");
-        Touch(fence, "OnPress", true, 588.8f, 460.8f);
+        TouchAt(fence, "OnPress", true, 588.8f, 460.8f);
         Host.Run(1f);
-        Touch(fence, "OnDrag", Vector2.zero, 742.4f, 460.8f);
+        TouchAt(fence, "OnDrag", Vector2.zero, 742.4f, 460.8f);
         return fence;
     }
 
@@ -89,12 +89,12 @@ public class DecorationTests : GameTest
         m_data.Decorate.InsertDecorate(Swing, new Vector3(-3, 0, -2), Vector3.zero);
         OpenHome();
 
-        Touch(HoldAndDragFence(), "OnPress", false, 742.4f, 460.8f);
+        TouchAt(HoldAndDragFence(), "OnPress", false, 742.4f, 460.8f);
         PressToolbarButton("ToolbarDecorate", "ButtonRotate");
         Host.Run(0.5f);
         TapGround();
 
-        Touch(GameObject.Find("sc_dec_009"), "OnPress", true, 281.6f, 230.4f);
+        TouchAt(GameObject.Find("sc_dec_009"), "OnPress", true, 281.6f, 230.4f);
         Host.Run(1f);
         PressToolbarButton("ToolbarDecorate2", "ButtonDelete");
         Assert.Equal("You'll get 170G by selling this, are you sure?", Answer("ButtonYES"));
@@ -149,6 +149,6 @@ public class DecorationTests : GameTest
     static void PressToolbarButton(string toolbar, string button)
     {
         var events = GameObject.Find("UI Root/Screen_Center/" + toolbar).GetComponent<WJNGUIEventDelegate>();
-        Click(Make(events.gameObject, button), events.EventTarget, events.OnClickMethod);
+        Click(FindOrMake(events.gameObject, button), events.EventTarget, events.OnClickMethod);
     }
 }

@@ -17,23 +17,23 @@ public class FenceStoreTests : GameTest
         m_data = OpenSave();
         m_data.GameGuide.Phase = DataCenter.GameGuidePhase.sCompleted;
         HomeScene home = MakeHomeScene();
-        GameObject store = Make("UI Root/Screen_Left/FenceStore");
+        GameObject store = FindOrMake("UI Root/Screen_Left/FenceStore");
         store.SetActive(false);
-        Make(store, "Scroll View").AddComponent<UIScrollView>();
+        FindOrMake(store, "Scroll View").AddComponent<UIScrollView>();
         foreach (string fence in new[] { "sc_dressup_01", "sc_dressup_03" })
         {
             GameObject prefab = Prefab("HomeScene/prefab/" + fence, "model_" + fence);
             prefab.AddComponent<MeshRenderer>();
             prefab.AddComponent<Animation>();
-            GameObject item = Make(store, "Scroll View/" + fence);
-            Make(item, "LabelCoins").AddComponent<UILabel>();
-            Make(item, "SpriteCoins").AddComponent<UISprite>();
+            GameObject item = FindOrMake(store, "Scroll View/" + fence);
+            FindOrMake(item, "LabelCoins").AddComponent<UILabel>();
+            FindOrMake(item, "SpriteCoins").AddComponent<UISprite>();
             var events = item.AddComponent<WJNGUIEventDelegate>();
             events.EventTarget = store;
             events.OnClickMethod = "OnItemClick";
         }
         home.FenceStoreInstance = store.AddComponent<FenceStore>();
-        m_fenceButton = Make("UI Root/Screen_Center/ToolbarAnimal/ButtonFence");
+        m_fenceButton = FindOrMake("UI Root/Screen_Center/ToolbarAnimal/ButtonFence");
         Host.Run(1f);
         m_pen = GameObject.Find("Art/scene_land/animal/an_pigpen");
     }
@@ -43,7 +43,7 @@ public class FenceStoreTests : GameTest
     {
         Click(m_fenceButton, m_pen, "OnToolbarClick");
         Host.Run(0.5f);
-        Touch(GameObject.Find("UI Root/Screen_Left/FenceStore/Scroll View/" + fence), "OnClick", null, 0, 0);
+        TouchAt(GameObject.Find("UI Root/Screen_Left/FenceStore/Scroll View/" + fence), "OnClick", null, 0, 0);
     }
 
     // Job 7: a fence bought from the store costs its price and replaces the pig pen's fence,

@@ -34,14 +34,6 @@ public class FieldTests : GameTest
         return railing;
     }
 
-    static void Tap(Component c)
-    {
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        c.SendMessage("OnPress", true);
-        c.SendMessage("OnPress", false);
-        c.SendMessage("OnClick");
-    }
-
     bool ToolbarShown(string name)
     {
         return m_center.transform.Find(name).gameObject.activeSelf;

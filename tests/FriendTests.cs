@@ -83,18 +83,18 @@ public class FriendTests : GameTest
         GameObject.Find("Main Camera").AddComponent<WJMoveZoomScreen>();
         new GameObject("_LBLibraryUnity_");
         GameObject art = new GameObject("Art");
-        GameObject land = Child(art, "scene_land");
-        Child(Child(land, "sc_obj"), "butterfly");
-        Child(Child(land, "sc_obj"), "fish");
-        GameObject animal = Child(land, "animal");
+        GameObject land = FindOrMake(art, "scene_land");
+        FindOrMake(FindOrMake(land, "sc_obj"), "butterfly");
+        FindOrMake(FindOrMake(land, "sc_obj"), "fish");
+        GameObject animal = FindOrMake(land, "animal");
         foreach (string name in new[] { "Pig", "Cow", "Sheep" })
         {
-            GameObject pen = Child(animal, "an_" + name.ToLower() + "pen");
-            Child(pen, "sc_" + name.ToLower() + "pen_dressup");
+            GameObject pen = FindOrMake(animal, "an_" + name.ToLower() + "pen");
+            FindOrMake(pen, "sc_" + name.ToLower() + "pen_dressup");
             foreach (P003AnimalTemplate t in P003AnimalTemplate.Lis(name))
             {
-                GameObject go = Child(pen, t.GameObjectName);
-                Child(go, "animal").AddComponent<Animation>();
+                GameObject go = FindOrMake(pen, t.GameObjectName);
+                FindOrMake(go, "animal").AddComponent<Animation>();
                 go.AddComponent<HOPath>().Points = new[] { Vector3.zero, new Vector3(4, 0, 0) };
             }
         }
@@ -119,34 +119,10 @@ public class FriendTests : GameTest
     static void MakeLoadingScreen()
     {
         LoadingScene loading = new GameObject("LoadingScene").AddComponent<LoadingScene>();
-        loading.SpriteBg = Child(loading.gameObject, "Bg");
+        loading.SpriteBg = FindOrMake(loading.gameObject, "Bg");
         loading.SpriteBg.AddComponent<UISprite>();
-        loading.SpriteLoading = Child(loading.gameObject, "Loading").AddComponent<UISprite>();
-        loading.SpriteLogo = Child(loading.gameObject, "Logo").AddComponent<UISprite>();
-        loading.LabelTips = Child(loading.gameObject, "Tips").AddComponent<UILabel>();
-    }
-
-    static void MakeGuidePrefab()
-    {
-        GameObject prefab = Prefab("UI/Common/Prefabs/GameGuide", "Mask", "Talk/Text");
-        GameGuide guide = prefab.AddComponent<GameGuide>();
-        UISprite sprite = prefab.transform.Find("Mask").gameObject.AddComponent<UISprite>();
-        guide.MaskGameObject = sprite.gameObject;
-        guide.SpriteTop = guide.SpriteBottom = guide.SpriteLeft = guide.SpriteRight = guide.SpriteCenter = guide.SpriteHand = sprite;
-        guide.TalkGameObject = prefab.transform.Find("Talk").gameObject;
-        guide.TalkGameObject.AddComponent<UISprite>();
-        guide.TalkGameObject.SetActive(false);
-        guide.TalkLabelText = prefab.transform.Find("Talk/Text").gameObject.AddComponent<UILabel>();
-        guide.TalkLabelText.gameObject.AddComponent<TypewriterEffect>();
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        Transform t = parent.transform.Find(name);
-        if (t != null)
-            return t.gameObject;
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
+        loading.SpriteLoading = FindOrMake(loading.gameObject, "Loading").AddComponent<UISprite>();
+        loading.SpriteLogo = FindOrMake(loading.gameObject, "Logo").AddComponent<UISprite>();
+        loading.LabelTips = FindOrMake(loading.gameObject, "Tips").AddComponent<UILabel>();
     }
 }

@@ -3,28 +3,6 @@ using Xunit;
 
 public class GuideTests : GameTest
 {
-    /// <summary>The guide prefab: the mask with its border sprites, the talk panel and the hand.</summary>
-    static void MakeGuidePrefab()
-    {
-        GameObject prefab = Prefab("UI/Common/Prefabs/GameGuide", "Mask/Top", "Mask/Bottom", "Mask/Left",
-            "Mask/Right", "Mask/Center", "Talk/Text", "Hand");
-        var guide = prefab.AddComponent<GameGuide>();
-        Transform mask = prefab.transform.Find("Mask");
-        guide.MaskGameObject = mask.gameObject;
-        guide.SpriteTop = mask.Find("Top").gameObject.AddComponent<UISprite>();
-        guide.SpriteBottom = mask.Find("Bottom").gameObject.AddComponent<UISprite>();
-        guide.SpriteLeft = mask.Find("Left").gameObject.AddComponent<UISprite>();
-        guide.SpriteRight = mask.Find("Right").gameObject.AddComponent<UISprite>();
-        guide.SpriteCenter = mask.Find("Center").gameObject.AddComponent<UISprite>();
-        guide.CenterCollider = guide.SpriteCenter.gameObject.AddComponent<BoxCollider>();
-        guide.TalkGameObject = prefab.transform.Find("Talk").gameObject;
-        guide.TalkGameObject.AddComponent<UISprite>();
-        guide.TalkGameObject.SetActive(false);
-        guide.TalkLabelText = guide.TalkGameObject.transform.Find("Text").gameObject.AddComponent<UILabel>();
-        guide.TalkLabelText.gameObject.AddComponent<TypewriterEffect>();
-        guide.SpriteHand = prefab.transform.Find("Hand").gameObject.AddComponent<UISprite>();
-    }
-
     static void AssertMaskOn(Transform target)
     {
         Vector3 mask = GameGuide.Current.MaskGameObject.transform.position;
@@ -44,7 +22,7 @@ public class GuideTests : GameTest
         MakeGuidePrefab();
         TaskCenter center = TaskTests.MakeTaskCenter();
         var friend = new GameObject("ButtonFriend");
-        friend.transform.parent = HomeFarmTests.Make("UI Root/Screen_BottomRight").transform;
+        friend.transform.parent = FindOrMake("UI Root/Screen_BottomRight").transform;
         friend.transform.localPosition = new Vector3(400, -300, 0);
         Host.Run(2.5f);
         AssertMaskOn(GameObject.Find("UI Root/Screen_Center/TaskDialog/Content/ButtonReady").transform);
@@ -96,8 +74,8 @@ public class GuideTests : GameTest
         string[] buttons = { "P001", "P002", "P003", "P004", "P005", "Fence" };
         for (int i = 0; i < buttons.Length; i++)
         {
-            HomeFarmTests.Make(toolbar, "Button" + buttons[i]).transform.localPosition = new Vector3(100 * i - 200, 100, 0);
-            HomeFarmTests.Make(toolbar, "Label/Label" + buttons[i]).AddComponent<UILabel>().gameObject.AddComponent<RailingToolbarLabel>();
+            FindOrMake(toolbar, "Button" + buttons[i]).transform.localPosition = new Vector3(100 * i - 200, 100, 0);
+            FindOrMake(toolbar, "Label/Label" + buttons[i]).AddComponent<UILabel>().gameObject.AddComponent<RailingToolbarLabel>();
         }
         Host.Run(1f);
         Assert.Equal(DataCenter.TaskStatus.None, DataManager.DataCenter.Task.CurrentTaskStatus);

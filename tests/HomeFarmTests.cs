@@ -48,63 +48,58 @@ public class HomeFarmTests : GameTest
         camera.transform.position = new Vector3(0, 10, 0);
         camera.transform.rotation = Quaternion.Euler(90, 0, 0);
         camera.AddComponent<WJMoveZoomScreen>();
-        Make("UI Root/Screen_BottomLeft").AddComponent<UIAnchor>();
-        Make("UI Root/Screen_BottomRight").AddComponent<UIAnchor>();
+        FindOrMake("UI Root/Screen_BottomLeft").AddComponent<UIAnchor>();
+        FindOrMake("UI Root/Screen_BottomRight").AddComponent<UIAnchor>();
         GameObject menu = Prefab("UI/Common/Prefabs/PopupMenu");
         menu.AddComponent<LBPopupMenu>();
         menu.AddComponent<PopupMenu>();
         Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        GameObject box = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture");
-        var dialog = box.AddComponent<MessageBoxDialog>();
-        dialog.LabelText = Make(box, "Content/Label").AddComponent<UILabel>();
-        dialog.ButtonYes = Make(box, "Content/ButtonYES").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
-        dialog.ButtonNo = Make(box, "Content/ButtonNO").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
-        dialog.ButtonOK = Make(box, "Content/ButtonOK").AddComponent<BoxCollider>().gameObject.AddComponent<UIButton>();
+        FurnishMessageBox();
 
         new GameObject("_LBLibraryUnity_");
-        Make("Art/scene_land/sc_house/sc_house_001/sc_house_001_LV1").AddComponent<Animation>();
+        FindOrMake("Art/scene_land/sc_house/sc_house_001/sc_house_001_LV1").AddComponent<Animation>();
         foreach (BuildTemplate t in BuildTemplate.Dic().Values)
             if (t.key != "Home")
-                Make(t.GameObjectPath + "/" + t.GameObjectName).AddComponent<Animation>();
+                FindOrMake(t.GameObjectPath + "/" + t.GameObjectName).AddComponent<Animation>();
         foreach (string animal in new[] { "pig", "cow", "sheep" })
         {
             string pen = "Art/scene_land/animal/an_" + animal + "pen/";
-            Make(pen + "sc_" + animal + "pen_dressup").AddComponent<MeshRenderer>();
+            FindOrMake(pen + "sc_" + animal + "pen_dressup").AddComponent<MeshRenderer>();
             foreach (P003AnimalTemplate a in P003AnimalTemplate.Dic().Values)
             {
                 if (!a.GameObjectName.Contains(animal))
                     continue;
-                GameObject go = Make(pen + a.GameObjectName);
+                GameObject go = FindOrMake(pen + a.GameObjectName);
                 go.AddComponent<HOPath>().Points = new[] { Vector3.zero, Vector3.right };
                 go.AddComponent<HOPath>().Points = new[] { Vector3.zero, Vector3.forward };
-                Make(pen + a.GameObjectName + "/animal").AddComponent<Animation>();
-                Make(pen + a.FeedGameObjectName);
+                FindOrMake(pen + a.GameObjectName + "/animal").AddComponent<Animation>();
+                FindOrMake(pen + a.FeedGameObjectName);
             }
         }
         for (int i = 1; i <= 4; i++)
-            Make("Art/scene_land/sc_field/sc_field_0" + i + "/rubbish");
+            FindOrMake("Art/scene_land/sc_field/sc_field_0" + i + "/rubbish");
         foreach (string path in new[] { "cut the tree/tree_01", "cut the tree/tree_02", "sc_obj/butterfly", "sc_obj/fish" })
-            Make("Art/scene_land/" + path);
-        Make("UI Root/Screen_Center/ToolbarAnimal").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
+            FindOrMake("Art/scene_land/" + path);
+        FindOrMake("UI Root/Screen_Center/ToolbarAnimal").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
 
         // Placing: the plane under what moves, the hold arrow, the decorations' two toolbars.
-        GameObject planeGo = Make("Art/MovingPlane");
+        GameObject planeGo = FindOrMake("Art/MovingPlane");
         planeGo.SetActive(false);
         planeGo.AddComponent<MeshRenderer>();
         var plane = planeGo.AddComponent<MovingPlane>();
-        var moveUp = Make("UI Root/DecorateMoveUp").AddComponent<DecorateMoveUp>();
+        var moveUp = FindOrMake("UI Root/DecorateMoveUp").AddComponent<DecorateMoveUp>();
         moveUp.Follow3D = moveUp.gameObject.AddComponent<WJNGUIFollow3D>();
         moveUp.SpriteAnimation = moveUp.gameObject.AddComponent<UISpriteAnimation>();
 
         // The decoration store, shut, with one item.
-        GameObject storeGo = Make("UI Root/Screen_Left/DecorateStore");
+        GameObject storeGo = FindOrMake("UI Root/Screen_Left/DecorateStore");
         storeGo.SetActive(false);
-        Make(storeGo, "ScrollView/ScrollView_1").AddComponent<UIScrollView>();
-        GameObject item = Make(storeGo, "ScrollView/ScrollView_1/sc_dec_009");
-        Make(item, "LabelCoins").AddComponent<UILabel>();
-        Make(item, "SpriteDecorate").AddComponent<UISprite>();
-        Make(storeGo, "TabButtons/ButtonTab_1").AddComponent<UIButton>();
-        Make(storeGo, "Bg").AddComponent<UISprite>().SetDimensions(300, 768);
+        FindOrMake(storeGo, "ScrollView/ScrollView_1").AddComponent<UIScrollView>();
+        GameObject item = FindOrMake(storeGo, "ScrollView/ScrollView_1/sc_dec_009");
+        FindOrMake(item, "LabelCoins").AddComponent<UILabel>();
+        FindOrMake(item, "SpriteDecorate").AddComponent<UISprite>();
+        FindOrMake(storeGo, "TabButtons/ButtonTab_1").AddComponent<UIButton>();
+        FindOrMake(storeGo, "Bg").AddComponent<UISprite>().SetDimensions(300, 768);
         var store = storeGo.AddComponent<DecorateStore>();
         var itemEvents = item.AddComponent<WJNGUIEventDelegate>();
         itemEvents.EventTarget = storeGo;
@@ -112,13 +107,13 @@ public class HomeFarmTests : GameTest
         itemEvents.OnDragStartMethod = "OnItemDragStart";
         itemEvents.OnDragMethod = "OnItemDrag";
         itemEvents.OnDragEndMethod = "OnItemDragEnd";
-        store.ButtonDecorate = Make("UI Root/Screen_BottomLeft/ButtonDecorate").AddComponent<UIButton>();
-        store.DecorateDragRoot = Make("UI Root/DecorateDragRoot");
-        store.SpriteArrow = Make(storeGo, "SpriteArrow");
+        store.ButtonDecorate = FindOrMake("UI Root/Screen_BottomLeft/ButtonDecorate").AddComponent<UIButton>();
+        store.DecorateDragRoot = FindOrMake("UI Root/DecorateDragRoot");
+        store.SpriteArrow = FindOrMake(storeGo, "SpriteArrow");
         store.DecorateMovingPlaneInstance = plane;
-        store.DecorateToolbarEventDelegate = Make("UI Root/Screen_Center/ToolbarDecorate").AddComponent<WJNGUIEventDelegate>();
+        store.DecorateToolbarEventDelegate = FindOrMake("UI Root/Screen_Center/ToolbarDecorate").AddComponent<WJNGUIEventDelegate>();
         store.DecorateToolbarFollow = store.DecorateToolbarEventDelegate.gameObject.AddComponent<WJNGUIFollow3D>();
-        store.DecorateToolbarEventDelegate2 = Make("UI Root/Screen_Center/ToolbarDecorate2").AddComponent<WJNGUIEventDelegate>();
+        store.DecorateToolbarEventDelegate2 = FindOrMake("UI Root/Screen_Center/ToolbarDecorate2").AddComponent<WJNGUIEventDelegate>();
         store.DecorateToolbarFollow2 = store.DecorateToolbarEventDelegate2.gameObject.AddComponent<WJNGUIFollow3D>();
 
         var home = camera.AddComponent<HomeScene>();
@@ -128,46 +123,5 @@ public class HomeFarmTests : GameTest
         buttonEvents.EventTarget = camera;
         buttonEvents.OnClickMethod = "OnButtonClick";
         return home;
-    }
-
-    // A scene object at the path from the roots, made with its parents where missing.
-    internal static GameObject Make(string path)
-    {
-        int slash = path.IndexOf('/');
-        string root = slash < 0 ? path : path.Substring(0, slash);
-        GameObject go = GameObject.Find(root) ?? new GameObject(root);
-        return slash < 0 ? go : Make(go, path.Substring(slash + 1));
-    }
-
-    internal static GameObject Make(GameObject parent, string path)
-    {
-        Transform t = parent.transform;
-        foreach (string part in path.Split('/'))
-        {
-            Transform child = t.Find(part);
-            if (child == null)
-            {
-                child = new GameObject(part).transform;
-                child.parent = t;
-            }
-            t = child;
-        }
-        return t.gameObject;
-    }
-
-    // Touch events as NGUI sends them, at a screen point.
-    internal static void Touch(GameObject go, string message, object value, float x, float y)
-    {
-        UICamera.currentTouch = new UICamera.MouseOrTouch { pos = new Vector2(x, y) };
-        go.SendMessage(message, value, SendMessageOptions.RequireReceiver);
-    }
-
-    // Presses a button of the newest message box and gives its text.
-    internal static string Answer(string button)
-    {
-        MessageBoxDialog[] boxes = Object.FindObjectsOfType<MessageBoxDialog>();
-        MessageBoxDialog box = boxes[boxes.Length - 1];
-        Click(box.transform.Find("Content/" + button).gameObject, box.gameObject, "OnButtonClick");
-        return box.LabelText.text;
     }
 }

@@ -17,22 +17,22 @@ public class HomeHouseTests : GameTest
     void OpenHome()
     {
         MakeHomeScene();
-        m_house = Make("Art/scene_land/sc_house/sc_house_001");
+        m_house = FindOrMake("Art/scene_land/sc_house/sc_house_001");
         for (int i = 2; i <= 3; i++)
         {
-            Make(m_house, "sc_house_001_LV" + i).AddComponent<Animation>().gameObject.SetActive(false);
-            Make(m_house, "sc_house_001_particle_LV" + i).SetActive(false);
+            FindOrMake(m_house, "sc_house_001_LV" + i).AddComponent<Animation>().gameObject.SetActive(false);
+            FindOrMake(m_house, "sc_house_001_particle_LV" + i).SetActive(false);
         }
-        GameObject bar = Make("UI Root/Screen_Center/ToolbarHouseUpgrade");
+        GameObject bar = FindOrMake("UI Root/Screen_Center/ToolbarHouseUpgrade");
         bar.AddComponent<WJNGUIEventDelegate>().OnClickMethod = "OnToolbarHouseClick";
         bar.AddComponent<WJNGUIFollow3D>();
         for (int i = 1; i <= 3; i++)
-            Make(bar, "HouseBoard" + i).AddComponent<UISprite>();
-        Make(bar, "HouseBoard3/House").AddComponent<UISprite>();
-        Make(bar, "HouseBoard3/ButtonLock");
-        Make(bar, "ButtonUpgrade/Coins").AddComponent<UILabel>();
+            FindOrMake(bar, "HouseBoard" + i).AddComponent<UISprite>();
+        FindOrMake(bar, "HouseBoard3/House").AddComponent<UISprite>();
+        FindOrMake(bar, "HouseBoard3/ButtonLock");
+        FindOrMake(bar, "ButtonUpgrade/Coins").AddComponent<UILabel>();
         bar.SetActive(false);
-        GameObject machineBar = Make("UI Root/Screen_Center/ToolbarMachine001/ButtonMachine").transform.parent.gameObject;
+        GameObject machineBar = FindOrMake("UI Root/Screen_Center/ToolbarMachine001/ButtonMachine").transform.parent.gameObject;
         machineBar.AddComponent<WJNGUIFollow3D>();
         machineBar.SetActive(false);
         Host.Run(1f);

@@ -10,19 +10,6 @@ public class P001Tests : GameTest
     P001Scene mScene;
     P001Pig mPig;
 
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
-    static GameObject Make(string name, Transform parent)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
     // The pig's model: wounds 1 to 4 (2 and 3 with a splinter, 4 with a stone), a smudge, the
     // fever and the tag, all where the tools touch it, and the ear locator beside it.
     static P001Pig MakePig()
@@ -51,9 +38,7 @@ public class P001Tests : GameTest
     {
         var uiRoot = MakeUIRoot();
         Camera.main.transform.position = new Vector3(0, 0, -10);
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         Prefab("Particles/pig_fever/pig_fever").AddComponent<ParticleEmitter>();
         Prefab("Entity/prefab/sc_bubble").AddComponent<MeshRenderer>();
         mPig = MakePig();
@@ -91,26 +76,8 @@ public class P001Tests : GameTest
         mScene.ChopFx2.SetActive(false);
         go.SetActive(true);
 
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.Run(1f);
-    }
-
-    // NGUI's messages for one finger: press and drag start, then drags with the tool's tip held
-    // at a point.
-    static void Press(DragObject tool)
-    {
-        tool.SendMessage("OnPress", true);
-        tool.SendMessage("OnDragStart");
-    }
-
-    static void DragAt(DragObject tool, Vector3 at, int times = 1)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            tool.transform.position = at;
-            tool.SendMessage("OnDrag", Vector2.zero);
-        }
     }
 
     // Job 21: splinters and the stone pulled out into the hand, the smudge washed, the wounds

@@ -3,51 +3,26 @@ using Xunit;
 
 public class P002Tests : GameTest
 {
-    // The scene file's objects, all at the middle of the main camera's view.
-    static GameObject Obj(string name, bool collider = false, GameObject parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.position = new Vector3(0, 0, 10);
-        if (parent != null)
-            go.transform.parent = parent.transform;
-        if (collider)
-            go.AddComponent<BoxCollider>();
-        return go;
-    }
-
-    // A touch that presses the object and drags it by nothing, as NGUI sends it.
-    static void Drag(GameObject go, bool release = false)
-    {
-        UICamera.currentTouchID = 0;
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnDrag", Vector2.zero);
-        if (release)
-            go.SendMessage("OnPress", false);
-    }
-
     P002Scene MakeScene(string animal)
     {
         OpenSave();
         var uiRoot = MakeUIRoot();
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
+        FurnishGamePrefabs();
         Prefab("Entity/Prefab/an_" + animal.ToLower() + "_001_lod").AddComponent<Animation>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
         PBase.SceneParam = animal;
-        Obj("point", false, Obj("sc_bucket_002")).transform.position = new Vector3(0, 3, 10);
+        Obj("point", Obj("sc_bucket_002")).transform.position = new Vector3(0, 3, 10);
         Obj("sc_p002_rubbish_2").AddComponent<MeshRenderer>();
-        Obj("sc_p002_dust_0", true).AddComponent<MeshRenderer>();
+        Obj("sc_p002_dust_0", collider: true).AddComponent<MeshRenderer>();
         foreach (string n in new[] { "04", "03", "02" })
         {
-            Obj("sc_p002_fence_" + n, n == "04");
+            Obj("sc_p002_fence_" + n, collider: n == "04");
             Obj("sc_p002_fence_" + n + "_1").transform.position = new Vector3(0, 2, 10);
             if (n != "04")
-                Obj("sc_p002_fence_" + n + "_point", true);
+                Obj("sc_p002_fence_" + n + "_point", collider: true);
         }
         GameObject.Find("sc_p002_fence_03_1").transform.rotation = Quaternion.Euler(0, 0, 90);
         foreach (string n in new[] { "p002_hammer_01", "p002_hammer_02" })
-            Obj("pasted__polySurface5", false, Obj(n, true)).AddComponent<MeshRenderer>();
+            Obj("pasted__polySurface5", Obj(n, collider: true)).AddComponent<MeshRenderer>();
         Obj("hammer_position").transform.position = new Vector3(0, -1, 10);
         Obj("hammer_prompt_position");
         Obj("CameraTransform1"); Obj("CameraTransform2"); Obj("CameraBeginTransform");

@@ -10,19 +10,6 @@ public class P004Tests : GameTest
     P004Scene mScene;
     P004Sheep mSheep;
 
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
-    static GameObject Make(string name, Transform parent)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
     // The sheep's model: two fleece layers, a wound and a loose tuft; its parent walks the paths
     // and its grandparent holds the cleaner and the wool that falls.
     static P004Sheep MakeSheep(Transform ground)
@@ -48,9 +35,7 @@ public class P004Tests : GameTest
     {
         var uiRoot = MakeUIRoot();
         Camera.main.transform.position = new Vector3(0, 0, -10);
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         for (int i = 1; i <= 4; i++)
             Prefab("Entity/Prefab/yangmao" + i).AddComponent<MeshRenderer>();
         foreach (string path in new[] { "HoPathEnter", "HoPathRun", "HoPathGoToShave", "HoPathLeave", "HoPathVictory", "HoPathGoToSrcPos" })
@@ -91,27 +76,8 @@ public class P004Tests : GameTest
         mScene.Cleaner = cleaner.AddComponent<P004Cleaner>();
         go.SetActive(true);
 
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.Run(1f);
-    }
-
-    // NGUI's messages for one finger: press and drag start, then one drag a frame with the tool's
-    // tip held at a point.
-    static void Press(DragObject tool)
-    {
-        tool.SendMessage("OnPress", true);
-        tool.SendMessage("OnDragStart");
-    }
-
-    static void DragAt(DragObject tool, Vector3 at, int times = 1)
-    {
-        for (int i = 0; i < times; i++)
-        {
-            tool.transform.position = at;
-            tool.SendMessage("OnDrag", Vector2.zero);
-            Host.RunFrame();
-        }
     }
 
     // Job 23: fed a carrot the sheep comes to be shorn (if it runs off between the layers it is
@@ -131,19 +97,19 @@ public class P004Tests : GameTest
             Assert.True(carrot <= 2);
             var food = GameObject.Find("plant_carrot" + carrot).GetComponent<DragObject>();
             Press(food);
-            DragAt(food, locator.transform.position);
+            DragAt(food, locator.transform.position, oneAFrame: true);
             Host.Run(12f);
             Press(mScene.Grainer);
-            DragAt(mScene.Grainer, AtSheep, 220);
+            DragAt(mScene.Grainer, AtSheep, 220, oneAFrame: true);
         }
         Host.Run(2f);
 
         P004ToolBar bar = mScene.ToolBar;
         Press(bar.Scissor);
-        DragAt(bar.Scissor, AtSheep);
+        DragAt(bar.Scissor, AtSheep, oneAFrame: true);
         Assert.False(mSheep.IsHealth());
         Press(bar.Stick);
-        DragAt(bar.Stick, AtSheep, 25);
+        DragAt(bar.Stick, AtSheep, 25, oneAFrame: true);
         Assert.True(mSheep.IsHealth());
         Host.Run(8f);
 
@@ -152,9 +118,9 @@ public class P004Tests : GameTest
         Press(mScene.Cleaner);
         foreach (Transform wool in ground)
             if (wool.name == "wool")
-                DragAt(mScene.Cleaner, wool.position);
+                DragAt(mScene.Cleaner, wool.position, oneAFrame: true);
         Assert.False(mScene.Cleaner.IsClean);
-        DragAt(mScene.Cleaner, AtSheep);
+        DragAt(mScene.Cleaner, AtSheep, oneAFrame: true);
         Assert.True(mScene.Cleaner.IsClean);
         Host.Run(10f);
 
@@ -199,7 +165,7 @@ public class P004Tests : GameTest
         var food = GameObject.Find("plant_carrot1").GetComponent<DragObject>();
         Vector3 start = food.transform.position;
         Press(food);
-        DragAt(food, new Vector3(2, 2, 0));
+        DragAt(food, new Vector3(2, 2, 0), oneAFrame: true);
         food.SendMessage("OnPress", false);
         Host.Run(12f);
 

@@ -11,20 +11,6 @@ public class P005Tests : GameTest
     P005MilkPot mPot;
     P005Maching mMachine;
 
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
-    static GameObject Make(string name, Vector3 position, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        go.transform.position = position;
-        return go;
-    }
-
     // The objects the P005 scene file holds, wired as the scene wires them; the cow, its dirt
     // patch (also its udder) and the duster's tip line up on the cameras' axis.
     void MakeScene()
@@ -32,76 +18,63 @@ public class P005Tests : GameTest
         OpenSave();
         var uiRoot = MakeUIRoot();
         Camera.main.transform.position = new Vector3(0, 0, -10);
-        Make("CameraPosNear", new Vector3(0, 0, -8));
-        Make("CameraPosFar", new Vector3(0, 0, -10));
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
-        Make("TouchCowEffect", Vector3.zero).AddComponent<ParticleEmitter>();
-        Make("HoPathLeave", Vector3.zero).AddComponent<HOPath>().Points = new[] { new Vector3(8, 0, 0) };
-        Make("HoPathBottleMoveIn", Vector3.zero).AddComponent<HOPath>().Points = new[] { new Vector3(0, 1, 0) };
-        Make("MilkPotSrcPosition", new Vector3(-3, 0, 0));
+        Make("CameraPosNear", position: new Vector3(0, 0, -8));
+        Make("CameraPosFar", position: new Vector3(0, 0, -10));
+        FurnishGamePrefabs();
+        Make("TouchCowEffect", position: Vector3.zero).AddComponent<ParticleEmitter>();
+        Make("HoPathLeave", position: Vector3.zero).AddComponent<HOPath>().Points = new[] { new Vector3(8, 0, 0) };
+        Make("HoPathBottleMoveIn", position: Vector3.zero).AddComponent<HOPath>().Points = new[] { new Vector3(0, 1, 0) };
+        Make("MilkPotSrcPosition", position: new Vector3(-3, 0, 0));
 
-        var cow = Make("Cow", Vector3.zero, Make("CowRoot", Vector3.zero).transform);
+        var cow = Make("Cow", Make("CowRoot", position: Vector3.zero).transform, Vector3.zero);
         cow.AddComponent<Animation>();
-        mSoil = Make("nitu0 1", Vector3.zero, cow.transform);
+        mSoil = Make("nitu0 1", cow.transform, Vector3.zero);
         mSoil.AddComponent<MeshRenderer>();
         mCow = cow.AddComponent<P005Cow>();
 
-        var duster = Make("Duster", Vector3.zero, uiRoot.transform);
+        var duster = Make("Duster", uiRoot.transform, Vector3.zero);
         mDuster = duster.AddComponent<P005Duster>();
-        mDuster.TriggerPoint = Make("tip", Vector3.zero, duster.transform);
-        mDuster.IconTake = Make("take", Vector3.zero, duster.transform).AddComponent<UISprite>();
-        mDuster.IconPut = Make("put", Vector3.zero, duster.transform).AddComponent<UISprite>();
+        mDuster.TriggerPoint = Make("tip", duster.transform, Vector3.zero);
+        mDuster.IconTake = Make("take", duster.transform, Vector3.zero).AddComponent<UISprite>();
+        mDuster.IconPut = Make("put", duster.transform, Vector3.zero).AddComponent<UISprite>();
 
-        var pot = Make("MilkPot", new Vector3(-3, 0, 0));
+        var pot = Make("MilkPot", position: new Vector3(-3, 0, 0));
         foreach (string part in new[] { "polySurface61", "polySurface62", "effect" })
-            Make(part, Vector3.zero, pot.transform).AddComponent<MeshRenderer>();
+            Make(part, pot.transform, Vector3.zero).AddComponent<MeshRenderer>();
         pot.AddComponent<BoxCollider>();
         mPot = pot.AddComponent<P005MilkPot>();
         mPot.TouchEffectPositionBy = mPot.TouchEffectRotationBy = mPot.TouchEffectScaleBy = Vector3.zero;
 
-        var machine = Make("Machine", new Vector3(6, 0, 0));
+        var machine = Make("Machine", position: new Vector3(6, 0, 0));
         foreach (string part in new[] { "point", "effect", "polySurface74", "bottle" })
-            Make(part, Vector3.zero, machine.transform).AddComponent<MeshRenderer>();
-        Make("sc_machine_004", Vector3.zero, machine.transform).AddComponent<Animation>();
+            Make(part, machine.transform, Vector3.zero).AddComponent<MeshRenderer>();
+        Make("sc_machine_004", machine.transform, Vector3.zero).AddComponent<Animation>();
         mMachine = machine.AddComponent<P005Maching>();
 
-        var go = Make("P005Scene", Vector3.zero);
+        var go = Make("P005Scene", position: Vector3.zero);
         go.SetActive(false);
         mScene = go.AddComponent<P005Scene>();
         mScene.Cow = mCow;
         mScene.Duster = mDuster;
         mScene.MilkPot = mPot;
         mScene.Maching = mMachine;
-        mScene.MilkPrompt = Make("MilkPrompt", new Vector3(-0.8f, 0.5f, 0), Make("MilkPromptRoot", Vector3.zero).transform);
+        mScene.MilkPrompt = Make("MilkPrompt", Make("MilkPromptRoot", position: Vector3.zero).transform, new Vector3(-0.8f, 0.5f, 0));
         mScene.MilkPrompt.AddComponent<MeshRenderer>();
-        mScene.AngryEffect = Make("AngryEffect", Vector3.zero).AddComponent<ParticleEmitter>();
-        var slider = Make("MilkSlider", Vector3.zero, uiRoot.transform);
+        mScene.AngryEffect = Make("AngryEffect", position: Vector3.zero).AddComponent<ParticleEmitter>();
+        var slider = Make("MilkSlider", uiRoot.transform, Vector3.zero);
         slider.AddComponent<UISlider>();
         mScene.MilkSlider = slider.AddComponent<P005Slider>();
-        mScene.DragObjectCollider = Make("DragObjectCollider", Vector3.zero);
-        mScene.BackGround = Make("BackGround", Vector3.zero);
+        mScene.DragObjectCollider = Make("DragObjectCollider", position: Vector3.zero);
+        mScene.BackGround = Make("BackGround", position: Vector3.zero);
         mScene.BackGround.AddComponent<MeshRenderer>();
-        mScene.MilkBoxDisplay = Make("MilkBox", Vector3.zero, uiRoot.transform).AddComponent<P005MilkBoxDisplay>();
-        mScene.DusterToolBar = Make("DusterToolBar", Vector3.zero, uiRoot.transform).AddComponent<P005DusterToolBar>();
-        mScene.Effects = Make("Effects", Vector3.zero);
+        mScene.MilkBoxDisplay = Make("MilkBox", uiRoot.transform, Vector3.zero).AddComponent<P005MilkBoxDisplay>();
+        mScene.DusterToolBar = Make("DusterToolBar", uiRoot.transform, Vector3.zero).AddComponent<P005DusterToolBar>();
+        mScene.Effects = Make("Effects", position: Vector3.zero);
         mScene.Effects.SetActive(false);
         go.SetActive(true);
 
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.RunFrame();
-    }
-
-    // NGUI's messages for one finger: press, drags, release.
-    static void Touch(GameObject go, params Vector2[] drags)
-    {
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnDragStart");
-        foreach (Vector2 delta in drags)
-            go.SendMessage("OnDrag", delta);
-        go.SendMessage("OnPress", false);
     }
 
     static Vector2[] Drags(int count, Vector2 delta)

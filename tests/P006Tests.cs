@@ -9,19 +9,6 @@ public class P006Tests : GameTest
     P006Scene mScene;
     P006Basket[] mBaskets;
 
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
-    static GameObject Make(string name, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
     static T Part<T>(string name, Transform parent) where T : Component
     {
         return Make(name, parent).AddComponent<T>();
@@ -37,9 +24,7 @@ public class P006Tests : GameTest
         Singleton<UserData>.Instance.SetValue(P006Scene.s_doBoxmGuide, true);
         MakeUIRoot();
         Camera.main.transform.position = new Vector3(0, 0, -10);
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         var boxLight = Prefab("Entity/Prefab/box_light", "polySurface101");
         boxLight.transform.Find("polySurface101").gameObject.AddComponent<MeshRenderer>();
         boxLight.AddComponent<P006BoxItem>().Star = boxLight;
@@ -77,8 +62,7 @@ public class P006Tests : GameTest
         mScene.ScratchObject = Part<Scratch>("Scratch", t);
         mScene.Miss = Part<UISprite>("Miss", t);
         go.SetActive(true);
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.Run(1f);
 
         Click(mScene.TitlePage.Play.gameObject, go, "OnClickPlay");
@@ -101,16 +85,15 @@ public class P006Tests : GameTest
     }
 
     // NGUI's messages for a finger that takes the goods, moves it to the point and lets go.
-    static void Drag(GameObject target, Vector3 to)
+    static void DropAt(GameObject target, Vector3 to)
     {
-        target.SendMessage("OnPress", true);
-        target.SendMessage("OnDragStart");
-        target.transform.position = to;
-        target.SendMessage("OnDrag", Vector2.zero);
+        Press(target.transform);
+        DragAt(target.transform, to);
         target.SendMessage("OnPress", false);
     }
 
-    static void Press(GameObject target)
+    // A finger put down on the object, and held.
+    static void PressDown(GameObject target)
     {
         target.SendMessage("OnPress", true);
     }
@@ -135,7 +118,7 @@ public class P006Tests : GameTest
         StartGame(5);
         var plant = Spawn(g => g is P006Plant && g.GoodsBox == null);
         var basket = BasketFor(plant.GoodsId);
-        Drag(plant.GoodsTarget, basket.TriggerPoint.transform.position);
+        DropAt(plant.GoodsTarget, basket.TriggerPoint.transform.position);
         Host.Run(0.5f);
         Assert.Equal(1, basket.Count);
         Assert.True(plant == null);
@@ -162,9 +145,9 @@ public class P006Tests : GameTest
         Assert.Equal(2, hearts.HeartCount);
 
         var plant = Spawn(g => g is P006Plant && g.GoodsId != free && g.GoodsBox != null);
-        Press(plant.GoodsBox);
+        PressDown(plant.GoodsBox);
         Assert.True(plant.IsBoxOpened);
-        Drag(plant.GoodsTarget, mBaskets.First(b => b.GoodsID != plant.GoodsId).TriggerPoint.transform.position);
+        DropAt(plant.GoodsTarget, mBaskets.First(b => b.GoodsID != plant.GoodsId).TriggerPoint.transform.position);
         Host.Run(0.5f);
         Assert.All(mBaskets, b => Assert.Equal(0, b.Count));
         Leave(plant);
@@ -180,9 +163,9 @@ public class P006Tests : GameTest
         var track = GameObject.Find("sc_machine_002_caterpillar").GetComponent<Animator>();
         var item = Spawn(g => g is P006CrazyItem);
         if (item.GoodsBox != null)
-            Press(item.GoodsBox);
+            PressDown(item.GoodsBox);
         var box = item.GoodsTarget;
-        Press(box);
+        PressDown(box);
         Host.Run(0.6f);
         Assert.Equal(0f, track.speed);
 
@@ -196,7 +179,7 @@ public class P006Tests : GameTest
 
         var plant = Spawn(g => g is P006Plant && g.GoodsBox == null);
         var basket = BasketFor(plant.GoodsId);
-        Drag(plant.GoodsTarget, basket.TriggerPoint.transform.position);
+        DropAt(plant.GoodsTarget, basket.TriggerPoint.transform.position);
         Host.Run(0.5f);
         Assert.Equal(2, basket.Count);
 

@@ -3,32 +3,11 @@ using Xunit;
 
 public class P007Tests : GameTest
 {
-    // The scene file's objects, all at the middle of the main camera's view.
-    static GameObject Obj(string name, GameObject parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.position = new Vector3(0, 0, 10);
-        if (parent != null)
-            go.transform.parent = parent.transform;
-        return go;
-    }
-
-    // A touch that presses the object and drags it by nothing, as NGUI sends it.
-    static void Drag(GameObject go)
-    {
-        UICamera.currentTouchID = 0;
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnDrag", Vector2.zero);
-    }
-
     P007Scene MakeScene(string land)
     {
         OpenSave();
         var uiRoot = MakeUIRoot();
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         foreach (string animal in new[] { "pig", "cow", "sheep" })
             Prefab("Entity/Prefab/an_" + animal + "_001_lod").AddComponent<Animation>();
         PBase.SceneParam = land;

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,38 +8,21 @@ public class P009Tests : GameTest
     P009Scene m_scene;
     GameObject m_door;
 
-    static GameObject Make(string name, Transform parent = null, bool collider = false)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        if (collider)
-            go.AddComponent<BoxCollider>();
-        return go;
-    }
-
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
     // The objects the P009 scene file holds: the oven (door and fire ahead of the main camera),
     // its bread box, the wood, the food desk and panel in the UI, the bread dialog.
     void MakeScene(string bread)
     {
         OpenSave();
         var uiRoot = MakeUIRoot().transform;
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         PBase.SceneParam = bread;
 
         var oven = Make("sc_machine_001", Make("sc_dynamic", Make("Art").transform).transform);
         var machine = Make("sc_machine_001", oven.transform);
         machine.AddComponent<Animation>();
-        m_door = Make("door", machine.transform, true);
+        m_door = Make("door", machine.transform, collider: true);
         m_door.transform.position = new Vector3(0, 0, 10);
-        Make("fire", machine.transform, true).transform.position = new Vector3(0, 0, 10);
+        Make("fire", machine.transform, collider: true).transform.position = new Vector3(0, 0, 10);
         var box = Make("sc_machine_001_bread", oven.transform);
         for (int i = 1; i <= 6; i++)
             Make("p009_bread_0" + i, box.transform).SetActive(false);
@@ -65,21 +47,8 @@ public class P009Tests : GameTest
         }
         for (int i = 1; i <= 5; i++)
             Make("Point" + i, desk.transform);
-        var panel = Make("FoodPanel", uiRoot);
-        for (int i = 1; i <= 3; i++)
-        {
-            Make("SpriteFood" + i, panel.transform).AddComponent<UISprite>();
-            Make("LabelFood" + i, panel.transform).AddComponent<UILabel>();
-            Make("SpriteOK" + i, panel.transform).SetActive(false);
-            Make("effect" + i, panel.transform).SetActive(false);
-        }
-        var dialog = Make("SelectBreadDialog", uiRoot);
-        var content = Make("Content", dialog.transform);
-        for (int i = 1; i <= 6; i++)
-            Make("ButtonBread" + i, content.transform, true);
-        var clicks = dialog.AddComponent<WJNGUIEventDelegate>();
-        clicks.OnClickMethod = "OnSelectFeedButtonClick";
-        dialog.SetActive(false);
+        var panel = MakeRecipePanel("FoodPanel", "Food", uiRoot);
+        var dialog = MakeSelectDialog("SelectBreadDialog", uiRoot, "Bread1", "Bread2", "Bread3", "Bread4", "Bread5", "Bread6");
 
         var go = Make("P009Scene");
         go.SetActive(false);
@@ -87,20 +56,10 @@ public class P009Tests : GameTest
         m_scene.FoodDesk = desk;
         m_scene.FoodPanel = panel;
         m_scene.SelectBreadDialog = dialog;
-        clicks.EventTarget = go;
+        dialog.GetComponent<WJNGUIEventDelegate>().EventTarget = go;
         go.SetActive(true);
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.RunFrame();
-    }
-
-    // Drags a thing by nothing while it lies over its target, and lets it go.
-    static void Drop(GameObject go)
-    {
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnDragStart");
-        go.SendMessage("OnDrag", Vector2.zero);
-        go.SendMessage("OnPress", false);
     }
 
     GameObject Food(string name)
@@ -116,7 +75,7 @@ public class P009Tests : GameTest
 
     P009BreadTemplate Recipe()
     {
-        return (P009BreadTemplate)typeof(P009Scene).GetField("m_breadTemplate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_scene);
+        return (P009BreadTemplate)GetField(m_scene, "m_breadTemplate");
     }
 
     // Job 27: a bread chosen in the dialog, the door opened, its foods put in, the wood in the
@@ -139,14 +98,14 @@ public class P009Tests : GameTest
         {
             int need = (int)typeof(P009BreadTemplate).GetField(food).GetValue(recipe);
             for (int i = 1; i <= need; i++)
-                Drop(Food(food + "_" + i));
+                Touch(Food(food + "_" + i), Vector2.zero);
             Host.Run(0.5f);
             for (int i = 1; i <= 4; i++)
                 Assert.Equal(i > need, Food(food + "_" + i) != null);
         }
         Host.Run(3f);
         foreach (Transform wood in GameObject.Find("Art/sc_dynamic/sc_firewood").transform)
-            Drop(wood.gameObject);
+            Touch(wood.gameObject, Vector2.zero);
         Host.Run(15f);
 
         Assert.Equal(1, DataManager.DataCenter.Repertory.GetGoodsCount("S008"));
@@ -170,11 +129,11 @@ public class P009Tests : GameTest
         P009BreadTemplate recipe = Recipe();
         Assert.Equal("S007", recipe.GoodsId);
         Assert.Equal("0/" + recipe.Flour, Label(1));
-        Drop(Food("BlueBerries_1"));
+        Touch(Food("BlueBerries_1"), Vector2.zero);
         Host.Run(0.5f);
         Assert.NotNull(Food("BlueBerries_1"));
         for (int i = 1; i <= recipe.Flour + 1; i++)
-            Drop(Food("Flour_" + i));
+            Touch(Food("Flour_" + i), Vector2.zero);
         Host.Run(0.5f);
         Assert.Equal(recipe.Flour + "/" + recipe.Flour, Label(1));
         Assert.NotNull(Food("Flour_" + (recipe.Flour + 1)));
@@ -185,13 +144,13 @@ public class P009Tests : GameTest
     [Fact]
     public void TheGuidesBreadCannotBeLeftAndMovesTheGuideOn()
     {
-        StoreTests.FurnishMessageBox();
+        FurnishMessageBox();
         MakeScene("1");
         DataManager.DataCenter.GameGuide.Phase = DataCenter.GameGuidePhase.sWaitCarTask;
         SetStatic(typeof(LoadingScene), "ToSceneName", string.Empty);
         m_scene.SendMessage("OnGobackClick");
         Host.Run(1f);
-        Assert.Equal(GameGuideTemplate.Tem("P009", "1").Text, StoreTests.Answer("ButtonOK"));
+        Assert.Equal(GameGuideTemplate.Tem("P009", "1").Text, Answer("ButtonOK", 1f));
         Assert.Equal(string.Empty, GetStatic(typeof(LoadingScene), "ToSceneName"));
 
         m_scene.SendMessage("OnGotoHomeScene");

@@ -7,29 +7,14 @@ public class P010Tests : GameTest
 
     P010Scene m_scene;
 
-    static GameObject Make(string name, Transform parent = null)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        return go;
-    }
-
-    public override void Dispose()
-    {
-        UICamera.currentTouch = null;
-        base.Dispose();
-    }
-
     // The objects the P010 scene file holds: the feed machine (its door ahead of the main
     // camera), the bag, the basket of plants, the feed panel, the progress bar, the dialog.
     void MakeScene()
     {
         var uiRoot = MakeUIRoot().transform;
-        Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
-        Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
-        Prefab("Particles/GameCompleted/EffectRoot", "winner");
+        FurnishGamePrefabs();
         Prefab("UI/Common/Prefabs/LockedMask").AddComponent<WJNGUIEventDelegate>();
-        StoreTests.FurnishMessageBox();
+        FurnishMessageBox();
 
         Make("make_feed").AddComponent<ParticleEmitter>();
         var art = Make("Art").transform;
@@ -56,22 +41,9 @@ public class P010Tests : GameTest
         }
         Make("plane", Make("DragCollider").transform);
 
-        var panel = Make("FeedPanel", uiRoot);
-        for (int i = 1; i <= 3; i++)
-        {
-            Make("SpritePlant" + i, panel.transform).AddComponent<UISprite>();
-            Make("LabelPlant" + i, panel.transform).AddComponent<UILabel>();
-            Make("SpriteOK" + i, panel.transform).SetActive(false);
-            Make("effect" + i, panel.transform).SetActive(false);
-        }
+        var panel = MakeRecipePanel("FeedPanel", "Plant", uiRoot);
         var slider = Make("SliderProgress", uiRoot).AddComponent<UISlider>();
-        var dialog = Make("SelectFeedDialog", uiRoot);
-        var content = Make("Content", dialog.transform);
-        foreach (string animal in new[] { "Pig", "Cow", "Sheep" })
-            Make("Button" + animal, content.transform).AddComponent<BoxCollider>();
-        var clicks = dialog.AddComponent<WJNGUIEventDelegate>();
-        clicks.OnClickMethod = "OnSelectFeedButtonClick";
-        dialog.SetActive(false);
+        var dialog = MakeSelectDialog("SelectFeedDialog", uiRoot, "Pig", "Cow", "Sheep");
 
         var scene = Make("P010Scene");
         scene.SetActive(false);
@@ -79,25 +51,15 @@ public class P010Tests : GameTest
         m_scene.FeedPanel = panel;
         m_scene.SliderProgress = slider;
         m_scene.SelectFeedDialog = dialog;
-        clicks.EventTarget = scene;
+        dialog.GetComponent<WJNGUIEventDelegate>().EventTarget = scene;
         scene.SetActive(true);
-        UICamera.currentTouch = new UICamera.MouseOrTouch();
-        UICamera.currentTouchID = 1;
+        BeginTouch();
         Host.RunFrame();
-    }
-
-    // Drags a plant by nothing while it lies over the door, and lets it go.
-    static void Drop(GameObject go)
-    {
-        go.SendMessage("OnPress", true);
-        go.SendMessage("OnDragStart");
-        go.SendMessage("OnDrag", Vector2.zero);
-        go.SendMessage("OnPress", false);
     }
 
     P010FeedTemplate Recipe()
     {
-        return (P010FeedTemplate)typeof(P010Scene).GetField("m_feedTemplate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(m_scene);
+        return (P010FeedTemplate)GetField(m_scene, "m_feedTemplate");
     }
 
     // Job 28: the pig's feed, mixed and cranked, goes home with the pig pen's callback; the home
@@ -123,7 +85,7 @@ public class P010Tests : GameTest
             int need = (int)typeof(P010FeedTemplate).GetField(plant).GetValue(template);
             Transform row = GameObject.Find("Art/sc_basket/shelf/" + plant).transform;
             for (int i = 0; i < need; i++)
-                Drop(row.GetChild(i).gameObject);
+                Touch(row.GetChild(i).gameObject, Vector2.zero);
             Host.Run(0.5f);
         }
         Host.Run(2f);
@@ -143,7 +105,7 @@ public class P010Tests : GameTest
         // The home scene, started with those parameters, feeds the pigs the new feed.
         int coins = data.Coins.GetTotalCoins();
         HomeFarmTests.MakeHomeScene();
-        HomeFarmTests.Make("UI Root/Screen_Center/ToolbarPopupTask").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
+        FindOrMake("UI Root/Screen_Center/ToolbarPopupTask").AddComponent<WJNGUIEventDelegate>().gameObject.AddComponent<WJNGUIFollow3D>();
         Host.Run(9f);
         Assert.Equal(0, data.Repertory.GetGoodsCount("S014"));
         Assert.True(data.Coins.GetTotalCoins() > coins);
@@ -161,7 +123,7 @@ public class P010Tests : GameTest
         Assert.NotNull(GameObject.Find("UI Root/LockedMask"));
         Host.Run(2.5f);
 
-        StoreTests.Answer("ButtonNO");
+        Answer("ButtonNO", 1f);
         Assert.Equal(string.Empty, data.Task.CurrentPopupTask);
         Assert.Equal("HomeScene", GetStatic(typeof(LoadingScene), "ToSceneName"));
         Assert.Equal(string.Empty, PBase.SceneParamCallback);

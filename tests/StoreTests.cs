@@ -3,31 +3,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-    /// <summary>The message box prefab: its text and the Yes, No and OK buttons.</summary>
-    internal static void FurnishMessageBox()
-    {
-        GameObject prefab = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture",
-            "Content/LabelText", "Content/ButtonYES", "Content/ButtonNO", "Content/ButtonOK");
-        Transform content = prefab.transform.Find("Content");
-        var box = prefab.AddComponent<MessageBoxDialog>();
-        box.LabelText = content.Find("LabelText").gameObject.AddComponent<UILabel>();
-        box.ButtonYes = content.Find("ButtonYES").gameObject.AddComponent<UIButton>();
-        box.ButtonNo = content.Find("ButtonNO").gameObject.AddComponent<UIButton>();
-        box.ButtonOK = content.Find("ButtonOK").gameObject.AddComponent<UIButton>();
-        foreach (UIButton b in new[] { box.ButtonYes, box.ButtonNo, box.ButtonOK })
-            b.gameObject.AddComponent<BoxCollider>();
-    }
-
-    /// <summary>Presses a button of the open message box; returns the box's text.</summary>
-    internal static string Answer(string button)
-    {
-        MessageBoxDialog box = Object.FindObjectsOfType<MessageBoxDialog>()[0];
-        string text = box.LabelText.text;
-        Click(box.transform.Find("Content/" + button).gameObject, box.gameObject, "OnButtonClick");
-        Host.Run(1f);
-        return text;
-    }
-
     // Job 19: the house's level 3 is locked while unpaid; the unlock purchase opens it.
     [Fact]
     public void HouseUpgradeStaysLockedUntilTheUnlockIsBought()
@@ -71,13 +46,13 @@ public class StoreTests : GameTest
 
         GameObject upgrade = toolbar.transform.Find("ButtonUpgrade").gameObject;
         Click(upgrade, house, "OnToolbarHouseClick");
-        Assert.Equal("Unlock everything for $2.99?", Answer("ButtonYES"));
+        Assert.Equal("Unlock everything for $2.99?", Answer("ButtonYES", 1f));
         Assert.Equal(2, data.HomeHouseLevel);              // the store's answer: not bought
         Assert.Equal(6000, data.Coins.GetTotalCoins());
 
         Services.Billing.MarkPurchasedForTest(Common.GetLockIapId("_unlockAll_"));
         Click(upgrade, house, "OnToolbarHouseClick");
-        Answer("ButtonYES");
+        Answer("ButtonYES", 1f);
         Host.Run(2.5f);
         Assert.Equal(3, data.HomeHouseLevel);
         Assert.Equal(0, data.Coins.GetTotalCoins());
@@ -94,7 +69,7 @@ public class StoreTests : GameTest
         FurnishMessageBox();
         bool closed = false;
         Store.ShowDialog(() => closed = true);
-        Answer("ButtonNO");
+        Answer("ButtonNO", 1f);
         Assert.True(closed);
         Assert.False(Common.IsInAppPurchasedAny());
 

@@ -8,7 +8,7 @@ public class TaskTests : GameTest
     {
         GameObject uiRoot = GameObject.Find("UI Root") ?? MakeUIRoot();
         if (uiRoot.transform.Find("Screen_Center") == null)
-            Child(uiRoot, "Screen_Center");
+            Make("Screen_Center", uiRoot.transform);
         if (WJMoveZoomScreen.Current == null)
             Camera.main.gameObject.AddComponent<WJMoveZoomScreen>();
 
@@ -17,11 +17,11 @@ public class TaskTests : GameTest
         path.nodes.AddRange(new[] { new Vector3(-30, 0, 0), new Vector3(-20, 0, 0), new Vector3(-10, 0, 0), Vector3.zero });
 
         var car = new GameObject("Car");
-        Child(car, "car_go").AddComponent<ParticleEmitter>();
-        GameObject model = Child(car, "sc_car_001");
+        Make("car_go", car.transform).AddComponent<ParticleEmitter>();
+        GameObject model = Make("sc_car_001", car.transform);
         model.AddComponent<Animation>();
-        Child(model, "sc_car_001_jindai");
-        Child(Child(model, "polySurface25"), "sc_car_001_xiangzi");
+        Make("sc_car_001_jindai", model.transform);
+        Make("sc_car_001_xiangzi", Make("polySurface25", model.transform).transform);
 
         GameObject dialog = Prefab("UI/Home/Prefabs/TaskDialog", "Content/LabelAwardCoins");
         dialog.AddComponent<TaskDialog>();
@@ -33,64 +33,35 @@ public class TaskTests : GameTest
         string[] buttons = { "ButtonReady", "ButtonClose", "ButtonGiveUp", "ButtonTaskItem1", "ButtonTaskItem2" };
         for (int i = 0; i < buttons.Length; i++)
         {
-            GameObject button = Child(content, buttons[i]);
+            GameObject button = Make(buttons[i], content.transform);
             button.AddComponent<BoxCollider>();
             button.transform.localPosition = new Vector3(100 * i - 200, 100, 0);
         }
         foreach (Transform item in new[] { content.transform.Find("ButtonTaskItem1"), content.transform.Find("ButtonTaskItem2") })
         {
-            Child(item.gameObject, "Icon").AddComponent<UISprite>();
-            Child(item.gameObject, "Title").AddComponent<UISprite>();
-            Child(item.gameObject, "Label").AddComponent<UILabel>();
+            Make("Icon", item).AddComponent<UISprite>();
+            Make("Title", item).AddComponent<UISprite>();
+            Make("Label", item).AddComponent<UILabel>();
         }
 
         var go = new GameObject("TaskCenter");
         go.SetActive(false);
         var center = go.AddComponent<TaskCenter>();
         center.Car = car;
-        center.ButtonTask = Child(uiRoot, "ButtonTask");
-        center.ToolbarCarTask = Child(uiRoot, "ToolbarCarTask");
+        center.ButtonTask = Make("ButtonTask", uiRoot.transform);
+        center.ToolbarCarTask = Make("ToolbarCarTask", uiRoot.transform);
         center.ToolbarCarTask.AddComponent<WJNGUIFollow3D>();
-        Child(center.ToolbarCarTask, "ButtonCarTask");
-        center.ToolbarCarGold = Child(uiRoot, "ToolbarCarGold");
+        Make("ButtonCarTask", center.ToolbarCarTask.transform);
+        center.ToolbarCarGold = Make("ToolbarCarGold", uiRoot.transform);
         center.ToolbarCarGold.AddComponent<WJNGUIFollow3D>();
-        Child(center.ToolbarCarGold, "ButtonCarGold");
+        Make("ButtonCarGold", center.ToolbarCarGold.transform);
         go.SetActive(true);
         return center;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 
     internal static void PressDialogButton(string name)
     {
         GameObject.Find("UI Root/Screen_Center/TaskDialog/Content/" + name).SendMessage("OnClick");
-    }
-
-    /// <summary>The message box prefab.</summary>
-    static void MakeMessageBox()
-    {
-        GameObject box = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture", "Content/LabelText");
-        var dialog = box.AddComponent<MessageBoxDialog>();
-        GameObject content = box.transform.Find("Content").gameObject;
-        dialog.LabelText = content.transform.Find("LabelText").gameObject.AddComponent<UILabel>();
-        dialog.ButtonYes = Child(content, "ButtonYES").AddComponent<UIButton>();
-        dialog.ButtonNo = Child(content, "ButtonNO").AddComponent<UIButton>();
-        dialog.ButtonOK = Child(content, "ButtonOK").AddComponent<UIButton>();
-        foreach (UIButton b in new[] { dialog.ButtonYes, dialog.ButtonNo, dialog.ButtonOK })
-            b.gameObject.AddComponent<BoxCollider>();
-    }
-
-    /// <summary>Answers the open message box with the named button; gives its text.</summary>
-    static string AnswerMessageBox(string button)
-    {
-        var box = Object.FindObjectsOfType<MessageBoxDialog>()[0];
-        Click(box.transform.Find("Content/" + button).gameObject, box.gameObject, "OnButtonClick");
-        return box.LabelText.text;
     }
 
     internal static void SetTask(params (string id, int need)[] items)
@@ -149,7 +120,7 @@ public class TaskTests : GameTest
         DataCenter data = OpenSave();
         SetTask(("M001", 2), ("M002", 1));
         data.Repertory.AddGoods("S004", 1, Vector3.zero);
-        MakeMessageBox();
+        FurnishMessageBox();
         TaskCenter center = MakeTaskCenter();
         Host.Run(1.5f);
         Assert.False(TaskDialog.IsShowing);     // not covered: it does not open by itself
@@ -159,7 +130,7 @@ public class TaskTests : GameTest
         Host.Run(1f);
         PressDialogButton("ButtonReady");
         Host.Run(1f);
-        Assert.Equal("The resources are not enough.", AnswerMessageBox("ButtonOK"));
+        Assert.Equal("The resources are not enough.", Answer("ButtonOK"));
         Assert.Equal(DataCenter.TaskStatus.Running, data.Task.CurrentTaskStatus);
 
         Common.TakeGameRewards(PageNumber.P006, Vector3.zero, string.Empty);
@@ -177,13 +148,13 @@ public class TaskTests : GameTest
         DataCenter data = OpenSave();
         SetTask(("M001", 2), ("M002", 1));
         Common.TakeGameRewards(PageNumber.P006, Vector3.zero, string.Empty);
-        MakeMessageBox();
+        FurnishMessageBox();
         TaskCenter center = MakeTaskCenter();
         center.Car.SendMessage("OnClick");
         Host.Run(1f);
         PressDialogButton("ButtonGiveUp");
         Host.Run(1f);
-        Assert.Equal("Are you sure to cancel this order?", AnswerMessageBox("ButtonYES"));
+        Assert.Equal("Are you sure to cancel this order?", Answer("ButtonYES"));
         Host.Run(1f);
         Assert.Equal(DataCenter.TaskStatus.None, data.Task.CurrentTaskStatus);
 

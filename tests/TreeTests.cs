@@ -19,13 +19,7 @@ public class TreeTests : GameTest
         m_toolbar.AddComponent<WJNGUIEventDelegate>().OnClickMethod = "OnToolbarClick";
         m_toolbar.SetActive(false);
 
-        GameObject box = Prefab("UI/Common/Prefabs/MessageBoxDialog", "LBMaskTexture", "Content/Text", "Content/ButtonYES", "Content/ButtonNO", "Content/ButtonOK");
-        var dialog = box.AddComponent<MessageBoxDialog>();
-        Transform content = box.transform.Find("Content");
-        dialog.LabelText = content.Find("Text").gameObject.AddComponent<UILabel>();
-        dialog.ButtonYes = content.Find("ButtonYES").gameObject.AddComponent<UIButton>();
-        dialog.ButtonNo = content.Find("ButtonNO").gameObject.AddComponent<UIButton>();
-        dialog.ButtonOK = content.Find("ButtonOK").gameObject.AddComponent<UIButton>();
+        FurnishMessageBox();
     }
 
     static Tree GrowTree(string name)

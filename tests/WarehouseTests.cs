@@ -9,7 +9,7 @@ public class WarehouseTests : GameTest
     public void GoodsFillTheWarehouseAndAnUpgradeRaisesItsCapacity()
     {
         var data = OpenSave();
-        StoreTests.FurnishMessageBox();
+        FurnishMessageBox();
         var center = new GameObject("Screen_Center");
         center.transform.parent = MakeUIRoot().transform;
 
@@ -48,7 +48,7 @@ public class WarehouseTests : GameTest
         Assert.Equal("600", upgrade.Find("Label").GetComponent<UILabel>().text);
 
         upgrade.gameObject.SendMessage("OnClick");
-        StoreTests.Answer("ButtonYES");
+        Answer("ButtonYES", 1f);
         Assert.Equal(2, data.Repertory.Level);
         Assert.Equal(120, data.Coins.GetTotalCoins());
         Assert.Equal("5/10", rows.Find("S004/Label").GetComponent<UILabel>().text);
@@ -57,7 +57,7 @@ public class WarehouseTests : GameTest
 
         // Too few coins for the next level: a message, no upgrade.
         upgrade.gameObject.SendMessage("OnClick");
-        Assert.Equal(MessageTemplate.Tem("C002").Text, StoreTests.Answer("ButtonOK"));
+        Assert.Equal(MessageTemplate.Tem("C002").Text, Answer("ButtonOK", 1f));
         Assert.Equal(2, data.Repertory.Level);
     }
 
