@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static string loadedLevelName { get { return s_loadedLevelName; } }
 
-        public static bool isLoadingLevel { get { return Host.IsLoading; } }
-
         // Host.PersistentDataPath, created on demand.
         public static string persistentDataPath
         {

@@ -512,8 +512,6 @@ namespace UnityEngine
             return load.operation;
         }
 
-        internal static bool IsLoading { get { return s_loads.Count > 0; } }
-
         // A level holds nothing of its own: loading one unloads every root not kept (unless additive).
         static void RunLoads()
         {

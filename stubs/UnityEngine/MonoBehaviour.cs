@@ -52,30 +52,5 @@ namespace UnityEngine
             }
             return Host.StartCoroutine(this, routine, methodName);
         }
-
-        public void StopCoroutine(string methodName)
-        {
-            Host.StopCoroutines(this, co => co.m_methodName == methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Host.StopCoroutines(this, co => co.m_routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Host.StopCoroutines(this, co => co == routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopCoroutines(this, co => true);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Key -> int, float or string; null until read from the file.
+        // Key -> int or string; null until read from the file.
         internal static Dictionary<string, object> s_values;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
@@ -40,8 +40,6 @@ namespace UnityEngine
                 string text = Uri.UnescapeDataString(parts[2]);
                 if (parts[0] == "i")
                     values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                else if (parts[0] == "f")
-                    values[key] = float.Parse(text, CultureInfo.InvariantCulture);
                 else
                     values[key] = text;
             }
@@ -53,7 +51,7 @@ namespace UnityEngine
             var lines = new List<string>();
             foreach (var pair in Values)
             {
-                string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
+                string type = pair.Value is int ? "i" : "s";
                 string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 lines.Add(type + " " + Uri.EscapeDataString(pair.Key) + " " + Uri.EscapeDataString(text));
             }
@@ -61,11 +59,9 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static string GetString(string key) { return GetString(key, ""); }
 
         // A key stored with another type gives the default, as in the engine.
@@ -75,20 +71,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             object v;
             return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
     }
 }
