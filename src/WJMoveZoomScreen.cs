@@ -133,7 +133,7 @@ public class WJMoveZoomScreen : MonoBehaviour {
 
 		Vector3 pos = Input.mousePosition;
 		if (Input.GetMouseButtonDown(0)) {
-			m_isDragging = !IsOverUI(pos);
+			m_isDragging = !WJTouchEventDelegate.IsOverUI(pos);
 			m_lastDragPosition = pos;
 		} else if (!Input.GetMouseButton(0)) {
 			m_isDragging = false;
@@ -150,14 +150,6 @@ public class WJMoveZoomScreen : MonoBehaviour {
 			}
 			m_lastDragPosition = pos;
 		}
-	}
-
-	static bool IsOverUI (Vector3 screenPos) {
-		Camera uiCamera = UICamera.mainCamera;
-		RaycastHit hit;
-		return uiCamera != null
-			&& Physics.Raycast(uiCamera.ScreenPointToRay(screenPos), out hit, uiCamera.farClipPlane, uiCamera.cullingMask)
-			&& NGUITools.FindInParents<UIRoot>(hit.collider.gameObject) != null;
 	}
 
 	void LateUpdate () {

@@ -38,7 +38,8 @@ public class WJTouchEventDelegate : MonoBehaviour {
 		}
 	}
 
-	static bool IsOverUI (Vector3 screenPos) {
+	// Whether a touch there starts on the UI rather than on the scene.
+	internal static bool IsOverUI (Vector3 screenPos) {
 		Camera uiCamera = UICamera.mainCamera;
 		RaycastHit hit;
 		return uiCamera != null
