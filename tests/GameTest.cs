@@ -9,14 +9,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty world, an empty save folder and nothing bought.
+/// Each test starts from an empty world, an empty save folder and nothing bought. The engine
+/// prints an exception thrown inside its callbacks and goes on, so a test fails when one was
+/// printed while it ran.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
     protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "farm-tests", Guid.NewGuid().ToString("N"));
+    readonly TextWriter m_stdErr = Console.Error;
+    readonly StringWriter m_errors = new StringWriter();
 
     protected GameTest()
     {
+        Console.SetError(m_errors);
         Host.Reset();
         Host.PersistentDataPath = SaveFolder;
         SetStatic(typeof(DataManager), "s_dataCenter", null);
@@ -33,6 +38,10 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         if (Directory.Exists(SaveFolder))
             Directory.Delete(SaveFolder, true);
+        Console.SetError(m_stdErr);
+        string errors = m_errors.ToString();
+        m_stdErr.Write(errors);
+        Assert.DoesNotContain("Exception:", errors);
     }
 
     /// <summary>The save database opened as ApplicationScene opens it.</summary>
@@ -181,9 +190,13 @@ public abstract class GameTest : IDisposable
         guide.SpriteHand = prefab.transform.Find("Hand").gameObject.AddComponent<UISprite>();
     }
 
-    /// <summary>The prefabs every mini-game's page loads: the back button, the snapshot and the win effect.</summary>
+    /// <summary>
+    /// The prefabs every mini-game's page loads: the back button, the snapshot, the win effect and
+    /// the guide that speaks its dub.
+    /// </summary>
     protected static void FurnishGamePrefabs()
     {
+        MakeGuidePrefab();
         Prefab("UI/Common/Prefabs/Goback", "button").AddComponent<UIAnchor>();
         Prefab("UI/Common/Prefabs/Snapshot").AddComponent<Snapshot>();
         Prefab("Particles/GameCompleted/EffectRoot", "winner");

@@ -47,7 +47,6 @@ public class GuideTests : GameTest
         data.GameGuide.Phase = DataCenter.GameGuidePhase.sBeginCarTask;
         MakeGuidePrefab();
         HomeFarmTests.MakeHomeScene();
-        TaskTests.MakeTaskCenter();
         Host.Run(10f);
         Assert.Equal(DataCenter.GameGuidePhase.sWaitCarTask, data.GameGuide.Phase);
         Assert.Equal(GameGuideTemplate.Tem("Home", "4").Text, GameGuide.Current.TalkLabelText.text);
@@ -69,7 +68,6 @@ public class GuideTests : GameTest
         OpenSave();
         MakeGuidePrefab();
         HomeFarmTests.MakeHomeScene();
-        TaskTests.MakeTaskCenter();
         GameObject toolbar = GameObject.Find("UI Root/Screen_Center/ToolbarAnimal");
         string[] buttons = { "P001", "P002", "P003", "P004", "P005", "Fence" };
         for (int i = 0; i < buttons.Length; i++)

@@ -37,7 +37,8 @@ public class HomeFarmTests : GameTest
         Assert.Equal(90f, dec.transform.localRotation.eulerAngles.y, 3);
     }
 
-    // The home scene file's objects that HomeScene and the parts it starts look for. The main
+    // The home scene file's objects that HomeScene and the parts it starts look for, with its
+    // TaskCenter. The main
     // camera looks straight down from 10 m: the screen's centre is the ground's origin and
     // 76.8 screen pixels are a metre.
     internal static HomeScene MakeHomeScene()
@@ -122,6 +123,7 @@ public class HomeFarmTests : GameTest
         var buttonEvents = store.ButtonDecorate.gameObject.AddComponent<WJNGUIEventDelegate>();
         buttonEvents.EventTarget = camera;
         buttonEvents.OnClickMethod = "OnButtonClick";
+        TaskTests.MakeTaskCenter();
         return home;
     }
 }

@@ -1,3 +1,4 @@
+using Holoville.HOTween.Path;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,8 @@ public class P007Tests : GameTest
         Obj("sc_field_earth_00", Obj("earth"));
         Obj("sc_p007_hole_00", Obj("hole"));
         Obj("worm0", Obj("worm"));
+        Obj("WormPath1").AddComponent<HOPath>().Points = new[] { Vector3.zero, Vector3.right };
+        Obj("WormPath2").AddComponent<HOPath>().Points = new[] { Vector3.right, Vector3.zero };
 
         var scene = new GameObject("P007Scene").AddComponent<P007Scene>();
         var insecticide = new GameObject("Insecticide");
