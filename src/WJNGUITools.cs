@@ -26,11 +26,11 @@ public static class WJNGUITools {
 	}
 
 	/// <summary>
-	/// Fades the widgets under go (inactive ones too) to alpha 0 over time. deactivate turns go off
-	/// when the fade ends; resetAlpha then puts the widgets back at full alpha, so a later
-	/// SetActive(true) shows them.
+	/// Fades the widgets under go (inactive ones too) to alpha 0 over time. deactivate, when asked,
+	/// turns go off when the fade ends; resetAlpha then puts the widgets back at full alpha, so a
+	/// later SetActive(true) shows them.
 	/// </summary>
-	public static void FadeOutChildren(this GameObject go, float time, bool deactivate = true, bool resetAlpha = false) {
+	public static void FadeOutChildren(this GameObject go, float time, bool deactivate = false, bool resetAlpha = false) {
 		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>(true);
 		if (widgets.Length == 0) {
 			if (deactivate) {

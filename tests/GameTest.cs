@@ -29,6 +29,7 @@ public abstract class GameTest : IDisposable
         ((HashSet<string>)GetStatic(typeof(Services.Billing), "s_purchased")).Clear();
         PBase.SceneParam = string.Empty;
         PBase.SceneParamCallback = string.Empty;
+        WJSound2D.Mute = false;
     }
 
     public virtual void Dispose()

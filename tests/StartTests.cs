@@ -38,4 +38,51 @@ public class StartTests : GameTest
         Host.Run(0.3f);
         Assert.True(dialog == null);
     }
+
+    // Job 29: a cold start shows the welcome with the farm's UI hidden; Music mutes and shows it
+    // on its button; Play takes the welcome away, brings the UI back and starts the tutorial.
+    [Fact]
+    public void WelcomeMusicMutesAndPlayShowsTheFarmAndStartsTheTutorial()
+    {
+        OpenSave();
+        MakeGuidePrefab();
+        PBase.SceneParam = "ApplicationStart";
+        GameObject welcome = Prefab("UI/Home/Prefabs/Welcome", "SpineLogo", "SpineLight", "BottomLeft/ButtonPlay",
+            "BottomLeft/ButtonStore", "BottomRight/ButtonGameCenter", "BottomRight/ButtonMusic/Background");
+        welcome.AddComponent<UISprite>();
+        welcome.transform.Find("SpineLogo").gameObject.AddComponent<SkeletonAnimation>();
+        welcome.transform.Find("BottomRight/ButtonMusic").gameObject.AddComponent<UIButton>();
+        welcome.transform.Find("BottomRight/ButtonMusic/Background").gameObject.AddComponent<UISprite>();
+        foreach (string button in new[] { "BottomLeft/ButtonPlay", "BottomRight/ButtonMusic" })
+            welcome.transform.Find(button).gameObject.AddComponent<BoxCollider>();
+        welcome.AddComponent<WJNGUIEventDelegate>().OnClickMethod = "OnWelcomeButtonClick";
+        HomeFarmTests.MakeHomeScene();
+        GameObject farmButtons = GameObject.Find("UI Root/Screen_BottomLeft");
+        FindOrMake("UI Root/Screen_Top");
+        UISprite menu = FindOrMake("UI Root/PopupMenu").AddComponent<UISprite>();
+        Host.Run(1f);
+        Assert.False(farmButtons.activeSelf);
+        Assert.False(menu.gameObject.activeSelf);
+
+        ClickWelcome("BottomRight/ButtonMusic");
+        Assert.True(WJSound2D.Mute);
+        Assert.Equal("but_mic_c", GameObject.Find("UI Root/Welcome/BottomRight/ButtonMusic").GetComponent<UIButton>().normalSprite);
+
+        ClickWelcome("BottomLeft/ButtonPlay");
+        Host.Run(5f);
+        Assert.Null(GameObject.Find("UI Root/Welcome"));
+        Assert.True(farmButtons.activeSelf);
+        Assert.Equal(1f, menu.alpha);
+        string typed = GameGuide.Current.TalkLabelText.text;   // typed out a letter at a time
+        Assert.True(typed.Length > 50);
+        Assert.StartsWith(typed, GameGuideTemplate.Tem("Home", "1").Text);
+    }
+
+    // A click on a welcome button, as NGUI sends it to the button's collider.
+    static void ClickWelcome(string button)
+    {
+        GameObject go = GameObject.Find("UI Root/Welcome/" + button);
+        UICamera.lastHit = new RaycastHit { collider = go.GetComponent<Collider>() };
+        go.SendMessage("OnClick");
+    }
 }
