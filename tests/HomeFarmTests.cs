@@ -38,9 +38,8 @@ public class HomeFarmTests : GameTest
     }
 
     // The home scene file's objects that HomeScene and the parts it starts look for, with its
-    // TaskCenter. The main
-    // camera looks straight down from 10 m: the screen's centre is the ground's origin and
-    // 76.8 screen pixels are a metre.
+    // TaskCenter. The main camera looks straight down from 10 m: the screen's centre is the
+    // ground's origin and 76.8 screen pixels are a metre.
     internal static HomeScene MakeHomeScene()
     {
         MakeUIRoot();
