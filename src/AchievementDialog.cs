@@ -70,8 +70,12 @@ public class AchievementDialog : MonoBehaviour {
                     // rows near the end do not scroll past the content.
                     Vector3 scrollOffset = firstItemPosition - item.localPosition;
                     scrollOffset.x = 0;
-                    scrollView.MoveRelative(scrollOffset);
-                    scrollView.RestrictWithinBounds(true);
+                    // Only the first unclaimed row is brought to the top.
+                    if (canAutoScroll)
+                    {
+                        scrollView.MoveRelative(scrollOffset);
+                        scrollView.RestrictWithinBounds(true);
+                    }
 
                     GameObject coins = transform.Find("TopRight").Find("Coins").gameObject;
                     coins.SetActive(true);

@@ -14,9 +14,8 @@ public class ArrowsPromptObject : PromptObject {
 	protected override void Init() {
 		AddPromptIcon("UI/P001/Atlas/P001UI","tip001");
 		mPromptIcon.color = new Color(1, 1, 1, 0);
-		// Builds the quaternion from raw components, not Quaternion.Euler; the resulting rotation
-		// is not 90° about z.
-		mPromptIcon.transform.localRotation = new Quaternion(0, 0, 90.0f * 0.017453292f, 0);
+		// Turned 90° about z.
+		mPromptIcon.transform.localRotation = Quaternion.Euler(0, 0, 90.0f);
 	}
 		
 

@@ -126,6 +126,9 @@ public class Coins : MonoBehaviour
         labelCoinAni.color = new Color(1, 1, 1, 0);
         labelCoinAniTrans.localPosition = m_labelCoinsAniPos + new Vector3(0, -40, 0);
         labelCoinAniTrans.gameObject.SetActive(true);
+        // An earlier change's rise and fade must not hide this one's label.
+        HOTween.Kill(labelCoinAni);
+        HOTween.Kill(labelCoinAniTrans);
         HOTween.To(labelCoinAni, 0.05f, "color", Color.white);
         // The label rises 40 units over 0.2 s once its 0.05 s fade-in ends; the 1.0 s tween after
         // it targets the same spot, so it holds the label there.

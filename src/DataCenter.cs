@@ -59,8 +59,8 @@ public class DataCenter
     }
 
     /// <summary>
-    /// Drops the shared command and closes the connection; DecorateData keeps its own reference to
-    /// the old command, so reopening does not reach an already built Decorate.
+    /// Drops the shared command, the DecorateData built on it and the connection, so after
+    /// reopening Decorate is built again on the new command.
     /// </summary>
     public void CloseDb()
     {
@@ -68,6 +68,7 @@ public class DataCenter
         {
             m_command = null;
         }
+        m_decorateData = null;
 
         if (m_connection != null)
         {

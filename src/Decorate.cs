@@ -395,9 +395,9 @@ public class Decorate : MonoBehaviour
         if (!IsBuild)
         {
             DecorateTemplate tem = DecorateTemplate.Tem(name);
-            // Decorations flagged Rotation use toolbar 1, other decorations use toolbar 2, and
-            // buildings always use toolbar 1.
-            if (tem.Rotation)
+            // Decorations flagged Rotation use toolbar 1, other decorations (and those with no
+            // template) use toolbar 2, and buildings always use toolbar 1.
+            if (tem != null && tem.Rotation)
             {
                 m_toolbarFollow = ToolbarFollow1;
                 m_toolbarEventDelegate = ToolbarEventDelegate1;

@@ -31,7 +31,9 @@ public class DecorateMoveUp : MonoBehaviour
 
         WJNGUITools.FadeInChildren(gameObject, 0.1f, true, true);
 
-        // Shown at 0.1 s and hidden 0.7 s later, which matches HOLD_TIME of 0.8 s.
+        // Shown at 0.1 s and hidden 0.7 s later, which matches HOLD_TIME of 0.8 s; a hide still
+        // pending from an earlier show is dropped.
+        CancelInvoke("Hide");
         Invoke("Hide", 0.7f);
     }
 

@@ -293,7 +293,7 @@ public class DecorateStore : MonoBehaviour
             // vertical and under 50 units of vertical drift; otherwise the gesture stays a scroll.
             if (offset.x > WJUtils.Ngui2Pixel(50) &&
                 Mathf.Abs(offset.x) > Mathf.Abs(offset.y) &&
-                Mathf.Abs(WJUtils.Ngui2Pixel(offset.y)) < 50)
+                Mathf.Abs(offset.y) < WJUtils.Ngui2Pixel(50))
             {
                 HideSpriteArrow();
                 m_isDecorateDragOut = true;

@@ -20,11 +20,12 @@ public class DragItem : DragObject
     }
 
     /// <summary>
-    /// Once completed, the icon fades to full opaque white and scales to 1 over 0.15 s, and the
-    /// component disables itself so it stops dragging.
+    /// Raises the go-back event; once completed, the icon fades to full opaque white and scales
+    /// to 1 over 0.15 s, and the component disables itself so it stops dragging.
     /// </summary>
     protected override void OnNotifyGoBack()
     {
+        base.OnNotifyGoBack();
         if (this.IsCompleted && this.CompletedIcon != null)
         {
             TweenParms parms = new TweenParms();

@@ -147,7 +147,7 @@ public class FenceStore : MonoBehaviour
         // horizontal, small vertical drift; it acts as a click on the item.
         if (offset.x > WJUtils.Ngui2Pixel(50) &&
             Mathf.Abs(offset.x) > Mathf.Abs(offset.y) &&
-            Mathf.Abs(WJUtils.Ngui2Pixel(offset.y)) < 50)
+            Mathf.Abs(offset.y) < WJUtils.Ngui2Pixel(50))
         {
             m_dragOut = true;
             m_scrollView.enabled = false;

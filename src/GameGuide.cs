@@ -248,9 +248,10 @@ public class GameGuide : MonoBehaviour {
 	private void DoShowHandClickPrompt()
 	{
 		Holoville.HOTween.HOTween.Kill(SpriteHand);
+		// Killing the hand's tweens kills the looping fade sequence too, so it is built again.
+		m_spriteHandShowingSeq = null;
 		SpriteHand.color = new Color(1,1,1,0);
 		SpriteHand.gameObject.SetActive(true);
-		// The looping fade sequence is built once and resumed later instead of being rebuilt.
 		if(null == m_spriteHandShowingSeq)
 		{
 			m_spriteHandShowingSeq = new Holoville.HOTween.Sequence();

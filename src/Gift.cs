@@ -198,6 +198,8 @@ public class Gift : MonoBehaviour
             int index = DataManager.DataCenter.Gift.CurrentGiftIndex;
             var pGiftObject = GiftList[index];
             pGiftObject.SetActive(true);
+            // A gift collected before was faded out; it shows again at full alpha.
+            iTween.FadeTo(pGiftObject, 1f, 0f);
             RemoveParticle("_particle_dig");
             ShowParticle("Particles/gift_to/gift_to", "_particle_to");
             m_giftStatus = GiftStatus.sWaitOpen;            

@@ -309,6 +309,8 @@ public class P002Scene : PBase
         }
         if (exits == false)
         {
+            // A check still pending from another piece would slide the bin a second time.
+            CancelInvoke("CleanRubbish");
             TweenParms parms = new TweenParms();
             parms.Prop("localPosition", Trashcan.gameObject.transform.localPosition + new Vector3(0, 0, 5));
             parms.Delay(0);

@@ -79,8 +79,8 @@ public class P004CarrotBasket : MonoBehaviour
 
     public void RemoveCarrot(float duration, float delay)
     {
-        // Only the first child of the locator is faded, shrunk and destroyed when the duration
-        // runs out. With no child, nothing happens.
+        // Only the first child of the locator is faded, shrunk and destroyed when the delay and
+        // the duration run out. With no child, nothing happens.
         if (CarrotLocator.transform.childCount > 0)
         {
             TweenParms p1 = new TweenParms();
@@ -93,7 +93,7 @@ public class P004CarrotBasket : MonoBehaviour
             p1.Delay(delay);
             HOTween.To(CarrotLocator.transform.GetChild(0), duration, p1);
 
-            Destroy(CarrotLocator.transform.GetChild(0).gameObject, duration);
+            Destroy(CarrotLocator.transform.GetChild(0).gameObject, delay + duration);
         }
     }
 

@@ -102,10 +102,8 @@ public class P004Cleaner : DragObject
 	{
 		Transform srcParent = this.gameObject.transform;
 		TweenParms parms = new TweenParms ().Prop ("localPosition", new Vector3 (5f, srcParent.localPosition.y, srcParent.localPosition.z));
-		HOTween.To (srcParent, 0.5f, parms);
-		// Set after HOTween.To has taken the params, so this ease may not apply to the tween
-		// already started.
 		parms.Ease (EaseType.EaseOutBack);
+		HOTween.To (srcParent, 0.5f, parms);
 		Common.PlaySoundEffect ("P004:1015");
 		mColliderControl.SetActive (false);
 	}

@@ -304,7 +304,7 @@ public class P004Sheep : Entity
 	{
 		GameObject parentGameObject = this.gameObject.transform.parent.gameObject;
 		// Any new path is ignored while the parent is still tweening, so its callback never fires.
-		if (!HOTween.IsTweening (parentGameObject.gameObject)) {
+		if (!HOTween.IsTweening (parentGameObject.transform)) {
 			// The path moves the sheep's parent, not the sheep.
 			TweenParms parms = new TweenParms ().Prop ("position", GameObject.Find (hopathObject).GetComponent<HOPath> ().MakePlugVector3Path ().OrientToPath ()).Ease (EaseType.Linear).OnComplete (callback);
 			HOTween.To (parentGameObject.transform, duration, parms);

@@ -182,7 +182,7 @@ public class P005Cow : Entity
 		var go = gameObject.transform.parent.gameObject;
 		// Ignored while the parent is still tweening, so a second call neither restarts the walk
 		// nor fires its callback.
-		if(!Holoville.HOTween.HOTween.IsTweening(go.gameObject))
+		if(!Holoville.HOTween.HOTween.IsTweening(go.transform))
 		{
 			var parms1 = new Holoville.HOTween.TweenParms();
 			// The parent is moved, not the cow, so the cow's local animation stays intact.

@@ -206,7 +206,7 @@ public class P005Maching : MonoBehaviour
 	public void CompleteProductionAndMoveIn(Holoville.HOTween.Core.TweenDelegate.TweenCallback callback)
 	{
 		// Skipped while the bottle is already moving, so the callback fires once per move.
-		if(!Holoville.HOTween.HOTween.IsTweening(this.mBottle))
+		if(!Holoville.HOTween.HOTween.IsTweening(this.mBottle.transform))
 		{
 			Holoville.HOTween.TweenParms parms1 = new Holoville.HOTween.TweenParms();
 			parms1.Prop("position", (Holoville.HOTween.Plugins.Core.ABSTweenPlugin)GameObject.Find("HoPathBottleMoveIn").GetComponent<Holoville.HOTween.Path.HOPath>().MakePlugVector3Path());

@@ -442,6 +442,8 @@ public class P005Scene : PBase
             sender.GoBack(true);
             Cow.gameObject.GetComponent<BoxCollider>().enabled = false;
             AngryEffect.emit = false;
+            // Calmed, so careless milking can make the cow angry again.
+            mIsAngry = false;
             Invoke("NotifyMoveCameraToNearAfterPacifyCow", 2f);
         }
 

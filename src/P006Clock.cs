@@ -17,9 +17,10 @@ public class P006Clock : MonoBehaviour
         get { return mCountDownTime; }
         set
         {
-            // Any new time, even one lowered by Update, clears the finished flag. Only the check
-            // in Update keeps OnTimeOver from firing again.
-            mIsCompleted = false;
+            // A new time from zero up clears the finished flag; Update's lowering below zero keeps
+            // it, so OnTimeOver fires once.
+            if (value >= 0)
+                mIsCompleted = false;
             mCountDownTime = value;
             TimeText.text = Mathf.Max(0, (int)mCountDownTime).ToString();
             // Red tint grows as time runs out. With a game length of 30 and 15 left, fight is 0.5,

@@ -58,7 +58,8 @@ public class P006CrazyModePanel : MonoBehaviour
         if (Multiple <= 1)
             return;
         enabled = true;
-        gameObject.transform.localScale = Vector3.one;
+        // Grows back from the size OnLeave shrinks it to.
+        gameObject.transform.localScale = Vector3.one * 0.1f;
         TweenParms parms = new TweenParms();
         parms.Prop("localScale", Vector3.one);
         parms.Ease(EaseType.EaseOutBack);

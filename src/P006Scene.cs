@@ -298,21 +298,23 @@ public class P006Scene : PBase
             {
                 Common.PlaySoundEffect("P006:1004");
 
-                mLastTouchPlant.AsRigidbody(temp.TriggerPoint.transform.position,
+                // The dropped item is kept, since another one may be grabbed before the snap ends.
+                P006Plant plant = mLastTouchPlant;
+                plant.AsRigidbody(temp.TriggerPoint.transform.position,
                                             () =>
                                                 {
                                                     // The id is checked again when the snap completes.
                                                     // If it no longer matches, the player loses a heart
                                                     // instead of scoring.
-                                                    if (temp.GoodsID == mLastTouchPlant.GoodsId)
+                                                    if (temp.GoodsID == plant.GoodsId)
                                                     {
                                                         // Adds Number, the multiplier captured for this
                                                         // item, not a fixed 1.
-                                                        temp.Count += mLastTouchPlant.Number;
+                                                        temp.Count += plant.Number;
                                                     }
                                                     else
                                                     {
-                                                        DropBlood(mLastTouchPlant.GoodsTarget);
+                                                        DropBlood(plant.GoodsTarget);
                                                     }
                                                 });
                 // Drops drag focus so no further move or end events arrive for this item after it
@@ -723,6 +725,7 @@ public class P006Scene : PBase
                                     (P006GoodsTemplate.Tem(temp.GoodsId).Type == "item" && !(bool)Singleton<UserData>.Instance.GetValue(s_doCrazyItemGuide, false))))
                             {
                                 ShowGuide(temp);
+                                break;
                             }
                         }
                     }
@@ -911,6 +914,8 @@ public class P006Scene : PBase
         // Changing the state first stops any later DropBlood from removing hearts during the
         // result screen.
         mState = P006GameState.Successfully;
+        // Stops spawning, the track and the goods behind the result screen.
+        PauseGoodsMove();
         Clock.enabled = false;
         SuccessedPanel.gameObject.SetActive(true);
         SuccessedPanel.Ani.speed = 1;

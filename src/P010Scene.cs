@@ -100,6 +100,9 @@ public class P010Scene : PBase
 			// SceneParam is matched to a FeedType name without regard to case. A value that
 			// matches no member makes Enum.Parse throw.
 			m_selectedFeedType = (FeedType)Enum.Parse(typeof(FeedType), SceneParam, true);
+			// The bag's surface for the animal, as OnSelectFeedButtonClick turns it on: 55 pig,
+			// 56 cow, 57 sheep.
+			WJUtils.FindGameObjectByName(m_bag, "polySurface" + (55 + (int)m_selectedFeedType)).SetActive(true);
 			InitAnimalFeed();
 		}
 

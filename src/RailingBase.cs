@@ -64,6 +64,7 @@ public abstract class RailingBase : MonoBehaviour {
 			// A button still left from an earlier press is snapped back before a new one is
 			// tracked.
 			if (m_pressBeginGameObject) {
+				CancelInvoke("RestoreButtonPosition");
 				RestoreButtonPosition();
 			}
 			m_pressBeginGameObject = UICamera.lastHit.collider.gameObject;

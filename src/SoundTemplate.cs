@@ -1932,7 +1932,7 @@ public  class SoundTemplate
 		msData.Add(temp.key,temp);
 		temp=new SoundTemplate();
 		temp.key="P009:1020";
-		temp.Name="2d/2d/chr30:2d/chr32:2d/chr33:2d/chr34";
+		temp.Name="2d/chr30:2d/chr32:2d/chr33:2d/chr34";
 		temp.Duration=0f;
 		temp.Delay=0f;
 		temp.IsLoop=false;

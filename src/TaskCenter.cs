@@ -280,22 +280,25 @@ public class TaskCenter : MonoBehaviour
 
         // *** 扣除仓库中的货物 ***
         List<DataCenter.TaskInfo> items = data.GetCurrentTaskItems();
+        bool delivered = true;
         foreach (DataCenter.TaskInfo item in items)
         {
             TaskTemplate tem = TaskTemplate.Tem(item.TaskItemId);
             if (!string.IsNullOrEmpty(tem.RepertoryGoodsID))
             {
-                // Stock shortfall is only logged; the coins are still paid below.
+                // Goods used up during the trip are a shortfall: no coins are paid below.
                 if (!DataManager.DataCenter.Repertory.UseGoods(tem.RepertoryGoodsID, item.NeedCount))
                 {
                     Debug.Log("error, no enough goods.");
+                    delivered = false;
                 }
             }
         }
 
         // 获得金币
         int coins = DataManager.DataCenter.Task.GetCurrentTaskAwardCoins();
-        DataManager.DataCenter.Coins.AddCoins(coins, go.transform.position, true, true, true);
+        if (delivered)
+            DataManager.DataCenter.Coins.AddCoins(coins, go.transform.position, true, true, true);
         
         // 主要成就任务：送出1箱货物：TaskCar
         Common.TakeGameAchievement("TaskCar", -1);

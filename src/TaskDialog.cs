@@ -29,6 +29,7 @@ public class TaskDialog : MonoBehaviour
     /// Starts true and becomes false when the task is not running or any listed item is short.
     /// </summary>
     private bool m_isReady = true;      // 是否准备完毕
+    private bool m_isHidden = false;    // Closed through Hide
 
     /// <summary>
     /// Static flag shared by all instances; TaskCenter checks it so only one panel opens at a time.
@@ -97,7 +98,10 @@ public class TaskDialog : MonoBehaviour
 
     private void OnDestroy()
     {
-        IsShowing = false;
+        // A panel that closed through Hide has cleared the flag already, and another panel may
+        // be showing by now.
+        if (!m_isHidden)
+            IsShowing = false;
     }
 
     /// <summary>
@@ -131,6 +135,7 @@ public class TaskDialog : MonoBehaviour
             Common.ShowAdsLastPos();
             // Reset before the callback so a handler that reopens the panel is not blocked.
             IsShowing = false;
+            m_isHidden = true;
             if (OnEventCallback != null)
             {
                 OnEventCallback(cmd, this);

@@ -24,8 +24,10 @@ public class WJAction : MonoBehaviour {
 	
 	private static void OnActionHideDialogComplete(TweenEvent e) {
 		GameObject go = (GameObject)((object[])e.parms) [0];
-		// The dialog is deactivated before the callback runs.
+		// The dialog is deactivated, back at the scale it had before hiding, before the callback
+		// runs.
 		go.SetActive (false);
+		go.transform.localScale = (Vector3)((object[])e.parms) [2];
 		if ( ((object[])e.parms).Length > 1 && ((object[])e.parms) [1] != null) {
 			((OnActionDialogCompleteDelegate)((object[])e.parms) [1]).Invoke(go);
 		}
@@ -65,20 +67,20 @@ public class WJAction : MonoBehaviour {
 	public static void ActionHideDialog(GameObject go, DialogAnimationType type, OnActionDialogCompleteDelegate onCompleteCallback = null) {
 		Transform t = go.transform;
 		HOTween.Kill (t);
-		// Grows to 1.3× and then shrinks to 0.1× over 0.4 s; the dialog is left at that scale when
-		// deactivated.
+		// Grows to 1.3× and then shrinks to 0.1× over 0.4 s; once deactivated it gets its scale
+		// back, so a later show grows it to that scale again.
 		Vector3 originalSize = t.localScale;
 		
 		if (type == DialogAnimationType.Scale) {
 			SequenceParms sp = new SequenceParms();
-			sp.OnComplete(OnActionHideDialogComplete, go, onCompleteCallback);
+			sp.OnComplete(OnActionHideDialogComplete, go, onCompleteCallback, originalSize);
 			Sequence seq = new Sequence(sp);
 			seq.Append (HOTween.To(t, 0.2f,"localScale", originalSize * 1.3f));
 			seq.Append (HOTween.To(t, 0.2f,"localScale", originalSize * 0.1f ));
 			seq.Play();
 		} else if (type == DialogAnimationType.ScaleEaseBack) {
 			TweenParms tp = new TweenParms();
-			tp.OnComplete(OnActionHideDialogComplete, go, onCompleteCallback);
+			tp.OnComplete(OnActionHideDialogComplete, go, onCompleteCallback, originalSize);
 			tp.Ease(EaseType.EaseInBack);
 			tp.Prop("localScale", originalSize * 0.1f);
 			HOTween.To(t, 0.4f, tp);

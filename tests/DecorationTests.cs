@@ -103,8 +103,8 @@ public class DecorationTests : GameTest
         Assert.Equal(170, m_data.Coins.GetTotalCoins());
         Assert.Null(GameObject.Find("sc_dec_009"));
         m_data.CloseDb();
-        SetStatic(typeof(DataManager), "s_dataCenter", null);
-        DataCenter.DecorateInfo row = Assert.Single(OpenSave().Decorate.GetAllDecorate());
+        m_data.OpenDb();
+        DataCenter.DecorateInfo row = Assert.Single(m_data.Decorate.GetAllDecorate());
         Assert.Equal(moved, row.id);
         Assert.Equal(3f, row.position.x, 3);
         Assert.Equal(1f, row.position.z, 3);
@@ -136,6 +136,22 @@ public class DecorationTests : GameTest
         DataCenter.DecorateInfo row = Assert.Single(m_data.Decorate.GetAllDecorate());
         Assert.Equal(id, row.id);
         Assert.Equal(1f, row.position.x, 3);
+    }
+
+    // A decoration with no template is held into edit mode with the toolbar that does not turn.
+    [Fact]
+    public void ADecorationWithNoTemplateIsEditedWithTheToolbarThatDoesNotTurn()
+    {
+        const string Nameless = "HomeScene/Decorate/sc_dec_nameless";
+        Prefab(Nameless).AddComponent<BoxCollider>();
+        m_data.Decorate.InsertDecorate(Nameless, new Vector3(1, 0, 1), Vector3.zero);
+        OpenHome();
+
+        GameObject nameless = GameObject.Find("sc_dec_nameless");
+        TouchAt(nameless, "OnPress", true, 588.8f, 460.8f);
+        Host.Run(1f);
+        Assert.True(nameless.GetComponent<Decorate>().IsEditMode);
+        Assert.Same(nameless.transform, GameObject.Find("UI Root/Screen_Center/ToolbarDecorate2").GetComponent<WJNGUIFollow3D>().Follow3DTransform);
     }
 
     // The placing plane touches another object, as the engine tells it.

@@ -18,6 +18,7 @@ public class GiftTests : GameTest
         var box = new GameObject("sc_gift_box_01");
         box.transform.parent = gifts.transform;
         box.AddComponent<Animation>();
+        box.AddComponent<MeshRenderer>();
         box.SetActive(false);
         var collider = new GameObject("gift_collider_01");
         collider.AddComponent<BoxCollider>();
@@ -51,7 +52,7 @@ public class GiftTests : GameTest
     }
 
     // Job 13: once GiftHours (3) have passed since the last gift, the dog digs one up; opening
-    // it gives coins or goods, and the next gift waits for the clock again.
+    // it gives coins or goods, and the next gift waits for the clock again and is seen again.
     [Fact]
     public void TheDogDigsUpAGiftOnTheClockAndOpeningItRewards()
     {
@@ -78,6 +79,11 @@ public class GiftTests : GameTest
 
         Host.Run(5f);
         Assert.Equal(-1, data.Gift.CurrentGiftIndex);
+
+        data.Gift.LastGiftTime = DateTime.Now.AddHours(-3.1);
+        Host.Run(7f);
+        Assert.True(gift.GiftList[0].activeSelf);
+        Assert.Equal(1f, gift.GiftList[0].renderer.material.color.a);
     }
 
     // A gift still out when the game closed is shown again at the next start, and the dog goes to it.

@@ -10,7 +10,8 @@ public class GuideTests : GameTest
     }
 
     // Job 17: after the bread game the guide points at Ready; the delivery takes the short path,
-    // and collecting the gold moves the guide on to the friends' farms.
+    // and the hand, hidden at Ready, points at the gold the car brings back; collecting it moves
+    // the guide on to the friends' farms.
     [Fact]
     public void TheGuidesDeliveryLeadsOnToTheFriendsFarms()
     {
@@ -30,6 +31,13 @@ public class GuideTests : GameTest
         TaskTests.PressDialogButton("ButtonReady");
         Host.Run(8f);
         Assert.Equal(DataCenter.TaskStatus.Award, data.Task.CurrentTaskStatus);
+        float alpha = 0f;
+        for (int i = 0; i < 45; i++)
+        {
+            Host.RunFrame();
+            alpha = Mathf.Max(alpha, GameGuide.Current.SpriteHand.color.a);
+        }
+        Assert.Equal(1f, alpha, 3);
         center.Car.SendMessage("OnClick");
         Host.Run(5f);
         Assert.Equal(DataCenter.GameGuidePhase.sBeginViewFriend, data.GameGuide.Phase);

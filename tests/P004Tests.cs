@@ -156,6 +156,18 @@ public class P004Tests : GameTest
         Assert.Null(sheep.QueryCurrentShavingObject());
     }
 
+    // A path asked for while the sheep still walks another is ignored, with its callback.
+    [Fact]
+    public void APathAskedForWhileTheSheepWalksIsIgnored()
+    {
+        OpenSave();
+        MakeScene();
+        bool away = false;
+        mSheep.GoAway(() => away = true);
+        Host.Run(6f);
+        Assert.False(away);
+    }
+
     // A carrot let go away from the trough goes back to the basket, and the sheep runs on.
     [Fact]
     public void CarrotLeftAwayFromTheTroughIsNotEaten()

@@ -200,6 +200,41 @@ public class P005Tests : GameTest
         Assert.NotEqual(CowState.getangry, mCow.CurrentState);
     }
 
+    // A calmed cow gets angry again at rough pulls.
+    [Fact]
+    public void ACalmedCowGetsAngryAgainAtRoughPulls()
+    {
+        Services.Billing.MarkPurchasedForTest(Common.GetLockIapId("_unlockAll_"));
+        MakeScene();
+        mScene.SendMessage("OnCameraMoveNearByMilk");
+        for (int anger = 0; anger < 2; anger++)
+        {
+            Touch(mSoil, Drags(21, new Vector2(0, -25)));
+            Host.Run(0.5f);
+            Assert.False(mSoil.activeSelf);
+            Touch(mCow.gameObject, Drags(9, new Vector2(500, 0)));
+            Host.Run(3f);
+            Assert.True(mSoil.activeSelf);
+        }
+    }
+
+    // The cow's walk and the bottle's move, asked for again while they run, go on once, with one
+    // callback each.
+    [Fact]
+    public void AWalkOrAMoveAskedForAgainWhileItRunsCallsBackOnce()
+    {
+        Services.Billing.MarkPurchasedForTest(Common.GetLockIapId("_unlockAll_"));
+        MakeScene();
+        int walked = 0, moved = 0;
+        mCow.WalkAway("HoPathLeave", 5f, () => walked++);
+        mCow.WalkAway("HoPathLeave", 5f, () => walked++);
+        mMachine.CompleteProductionAndMoveIn(() => moved++);
+        mMachine.CompleteProductionAndMoveIn(() => moved++);
+        Host.Run(6f);
+        Assert.Equal(1, walked);
+        Assert.Equal(1, moved);
+    }
+
     // Milk flows only while the pot is held on the machine's spout; a drag of more than 64 breaks
     // the pour, and the game does not complete while milk is left.
     [Fact]

@@ -119,15 +119,32 @@ public class P006Tests : GameTest
         var plant = Spawn(g => g is P006Plant && g.GoodsBox == null);
         var basket = BasketFor(plant.GoodsId);
         DropAt(plant.GoodsTarget, basket.TriggerPoint.transform.position);
+        var next = Spawn(g => g is P006Plant && g.GoodsBox == null && g.GoodsId != plant.GoodsId);
+        Press(next.GoodsTarget.transform);   // taken before the first one has snapped in
         Host.Run(0.5f);
         Assert.Equal(1, basket.Count);
+        Assert.Equal(3, mScene.HeartPanel.HeartCount);
         Assert.True(plant == null);
+        next.GoodsTarget.SendMessage("OnPress", false);
 
         Host.Run(65f);
         Assert.Equal(0, mScene.HeartPanel.HeartCount);
         Assert.Equal(8, mScene.SuccessedPanel.Rewards.ResultValue);
         Assert.Equal(8, DataManager.DataCenter.Coins.GetTotalCoins());
         Assert.Equal(4, DataManager.DataCenter.GetTotalScore());
+    }
+
+    // The clock tells its end once, though it runs on below zero.
+    [Fact]
+    public void TheClockTellsItsEndOnce()
+    {
+        var clock = Make("Clock").AddComponent<P006Clock>();
+        clock.TimeText = Make("Time").AddComponent<UILabel>();
+        int told = 0;
+        clock.OnTimeOver += () => told++;
+        clock.CountDownTime = 0.1f;
+        Host.Run(1f);
+        Assert.Equal(1, told);
     }
 
     // A goods lost off the track costs a heart when a basket takes it or its box is still shut; one

@@ -62,8 +62,8 @@ public class P010Tests : GameTest
         return (P010FeedTemplate)GetField(m_scene, "m_feedTemplate");
     }
 
-    // Job 28: the pig's feed, mixed and cranked, goes home with the pig pen's callback; the home
-    // farm then feeds the pigs with it.
+    // Job 28: the pig's feed, in the pig's bag, mixed and cranked, goes home with the pig pen's
+    // callback; the home farm then feeds the pigs with it.
     [Fact]
     public void FinishedFeedGoesHomeAndFeedsThePen()
     {
@@ -76,6 +76,7 @@ public class P010Tests : GameTest
         MakeScene();
         Host.Run(1f);
         Assert.Null(GameObject.Find("UI Root/LockedMask"));
+        Assert.True(GameObject.Find("Art/sc_machine_003_bag/polySurface55").activeSelf);
 
         GameObject.Find("Art/sc_machine_003/door").SendMessage("OnClick");
         Host.Run(2f);
@@ -141,6 +142,7 @@ public class P010Tests : GameTest
         Host.Run(1f);
 
         Assert.False(m_scene.SelectFeedDialog.activeSelf);
+        Assert.Equal(Vector3.one, m_scene.SelectFeedDialog.transform.Find("Content").localScale);
         Assert.Equal("S013", Recipe().GoodsId);
         Transform bag = GameObject.Find("Art/sc_machine_003_bag").transform;
         Assert.True(bag.Find("polySurface57").gameObject.activeSelf);
