@@ -80,7 +80,7 @@ public class P001Disease : MonoBehaviour {
 	
 #region 掩楡鲘
 	
-	public void AddBubblue(Vector3 screenPt)
+	public void AddBubble(Vector3 screenPt)
 	{
 		RaycastHit raycastHit;
 		if (WJUtils.IsScreenPointHitGameObject(screenPt, DiseaseCollider, out raycastHit, false))

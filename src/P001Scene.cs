@@ -147,7 +147,7 @@ public class P001Scene : PBase
                     Common.PlaySoundEffect("P001:1004");
                 }
                 disease.Wipe();
-                disease.AddBubblue(tool.TriggerPointInScreen());
+                disease.AddBubble(tool.TriggerPointInScreen());
                 disease.HidePrompt();
                 Pig.CurrentState = PigState.PigStateEnjoy;
 
