@@ -174,8 +174,8 @@ public class P001Disease : MonoBehaviour {
             {
                 particle.AddComponent<ParticleControl>();
             }
-            ParticleControl ignitions = particle.GetComponent<ParticleControl>();
-            ignitions.EmitTime = 1.0f;
+            ParticleControl particleControl = particle.GetComponent<ParticleControl>();
+            particleControl.EmitTime = 1.0f;
 			
 			Vector3 positionWS = UICamera.mainCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(DiseaseCollider.transform.position));
 			positionWS.z = 0;
