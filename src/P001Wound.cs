@@ -95,12 +95,12 @@ public class P001Wound : P001Disease
         return Dreg == null || !Dreg.gameObject.activeInHierarchy;
     }
 
-    public void SetIsClearDreg(bool var)
+    public void SetIsClearDreg(bool isClear)
     {
         if (Dreg != null)
         {
-            Dreg.gameObject.SetActive(!var);
-            if (!var)
+            Dreg.gameObject.SetActive(!isClear);
+            if (!isClear)
             {
                 Dreg.gameObject.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
                 Holoville.HOTween.TweenParms param = new Holoville.HOTween.TweenParms();
