@@ -297,17 +297,17 @@ public class P002Scene : PBase
     {
         // Any remaining rubbish_0..9 object means the stage is not finished. Once none remain, the
         // bin slides 5 units along local z, then soil cleaning starts.
-        bool exits = false;
+        bool exists = false;
         for (int i = 0; i < 10; i++)
         {
             GameObject o = GameObject.Find("sc_p002_rubbish_" + i);
             if (o != null)
             {
-                exits = true;
+                exists = true;
                 break;
             }
         }
-        if (exits == false)
+        if (exists == false)
         {
             // A check still pending from another piece would slide the bin a second time.
             CancelInvoke("CleanRubbish");
