@@ -342,9 +342,9 @@ public class P002Scene : PBase
         r.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
     }
 
-    protected void MoveCamera(string transfromName, TweenDelegate.TweenCallback func, float delay = 0)
+    protected void MoveCamera(string transformName, TweenDelegate.TweenCallback func, float delay = 0)
     {
-        GameObject o = GameObject.Find(transfromName);
+        GameObject o = GameObject.Find(transformName);
         TweenParms parms = new TweenParms();
         parms.Prop("position", o.transform.position);
         parms.Prop("rotation", o.transform.rotation);
