@@ -186,7 +186,7 @@ public class P005Cow : Entity
 		{
 			var parms1 = new Holoville.HOTween.TweenParms();
 			// The parent is moved, not the cow, so the cow's local animation stays intact.
-			parms1.Prop("position", (Holoville.HOTween.Plugins.Core.ABSTweenPlugin)GameObject.Find(hopathObject).GetComponent<Holoville.HOTween.Path.HOPath>().MakePlugVector3Path());
+			parms1.Prop("position", GameObject.Find(hopathObject).GetComponent<Holoville.HOTween.Path.HOPath>().MakePlugVector3Path());
 			parms1.Ease(Holoville.HOTween.EaseType.Linear);
             parms1.OnComplete(callback);
 			Holoville.HOTween.HOTween.To(go.transform, duration, parms1);

@@ -209,7 +209,7 @@ public class P005Maching : MonoBehaviour
 		if(!Holoville.HOTween.HOTween.IsTweening(this.mBottle.transform))
 		{
 			Holoville.HOTween.TweenParms parms1 = new Holoville.HOTween.TweenParms();
-			parms1.Prop("position", (Holoville.HOTween.Plugins.Core.ABSTweenPlugin)GameObject.Find("HoPathBottleMoveIn").GetComponent<Holoville.HOTween.Path.HOPath>().MakePlugVector3Path());
+			parms1.Prop("position", GameObject.Find("HoPathBottleMoveIn").GetComponent<Holoville.HOTween.Path.HOPath>().MakePlugVector3Path());
 			parms1.Prop("localScale", Vector3.one * 1.2f);
 			parms1.Ease(Holoville.HOTween.EaseType.Linear);
 			parms1.OnComplete(callback);
