@@ -17,8 +17,8 @@ public class P005MilkBoxDisplay : MonoBehaviour
     {
         IsDisplay = true;
 
-        // Despite its name this holds the current world position, the place the box grows back to.
-        Vector3 localScale = this.gameObject.transform.position;
+        // This holds the current world position, the place the box grows back to.
+        Vector3 restPosition = this.gameObject.transform.position;
         // The bottle's world point goes through the main camera to screen space, then through the
         // UI camera back to world, so the box starts over the bottle as drawn on screen.
         Vector3 position = UICamera.mainCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(GameObject.Find("bottle").transform.position));
@@ -28,7 +28,7 @@ public class P005MilkBoxDisplay : MonoBehaviour
         // to its resting place.
         this.gameObject.transform.localScale = Vector3.one * 0.01f;
         Holoville.HOTween.TweenParms parms1 = new Holoville.HOTween.TweenParms();
-        parms1.Prop("position", localScale);
+        parms1.Prop("position", restPosition);
         parms1.Prop("localScale", Vector3.one);
         parms1.Ease(Holoville.HOTween.EaseType.Linear);
         Holoville.HOTween.HOTween.To(this.gameObject.transform, 0.3f, parms1);
