@@ -100,19 +100,19 @@ public class P004Cleaner : DragObject
 
 	public void Enter ()
 	{
-		Transform srcParent = this.gameObject.transform;
-		TweenParms parms = new TweenParms ().Prop ("localPosition", new Vector3 (5f, srcParent.localPosition.y, srcParent.localPosition.z));
+		Transform tr = this.gameObject.transform;
+		TweenParms parms = new TweenParms ().Prop ("localPosition", new Vector3 (5f, tr.localPosition.y, tr.localPosition.z));
 		parms.Ease (EaseType.EaseOutBack);
-		HOTween.To (srcParent, 0.5f, parms);
+		HOTween.To (tr, 0.5f, parms);
 		Common.PlaySoundEffect ("P004:1015");
 		mColliderControl.SetActive (false);
 	}
 	
 	public void Leave ()
 	{
-		Transform srcParent = this.gameObject.transform;
-		TweenParms parms = new TweenParms ().Prop ("localPosition", new Vector3 (8f, srcParent.localPosition.y, srcParent.localPosition.z));
-		HOTween.To (srcParent, 0.5f, parms);
+		Transform tr = this.gameObject.transform;
+		TweenParms parms = new TweenParms ().Prop ("localPosition", new Vector3 (8f, tr.localPosition.y, tr.localPosition.z));
+		HOTween.To (tr, 0.5f, parms);
 		Common.PlaySoundEffect ("P004:1010");
 	}
 }
