@@ -62,17 +62,17 @@ public class P004Cleaner : DragObject
 		Transform par = gameObject.transform.parent.transform;
 		IsClean = true;
 		for (int i = 0; i < par.childCount; ++i) {
-			GameObject grandchild = par.GetChild (i).gameObject;
+			GameObject sibling = par.GetChild (i).gameObject;
 			// Renaming a piece to "wooldone" stops it from being counted again while its fade and
 			// shrink tweens run.
-			if (grandchild.name == "wool") {
+			if (sibling.name == "wool") {
 				IsClean = false;
-				if ((grandchild.transform.position - TriggerPoint.transform.position).magnitude < .7f) {
-					grandchild.name = "wooldone";
+				if ((sibling.transform.position - TriggerPoint.transform.position).magnitude < .7f) {
+					sibling.name = "wooldone";
 					TweenParms parms = new TweenParms ().Prop ("color", new Color (1, 1, 1, 0)).Ease (EaseType.Linear);
-					HOTween.To (grandchild.renderer.material, 0.2f, parms);
+					HOTween.To (sibling.renderer.material, 0.2f, parms);
 					parms = new TweenParms ().Prop ("position", TriggerPoint.transform.position + new Vector3 (0f, 0.12f, 0f)).Prop ("localScale", new Vector3 (0.1f, 0.1f, 0.1f)).Ease (EaseType.Linear);
-					HOTween.To (grandchild.transform, 0.15f, parms);
+					HOTween.To (sibling.transform, 0.15f, parms);
 					Vector3 scale = GarbageBag.transform.localScale;
 					// Each piece grows the bag 3% of the way to scale 1, so it nears 1 but never
 					// passes it: 0.5 becomes 0.515.
