@@ -295,31 +295,31 @@ public class P004Scene : PBase
 			// This name is what P004Cleaner looks for among siblings of the cleaner.
 			instance.name = "wool";
 			Vector3 pos = Sheep.transform.parent.localPosition;
-			Transform instanceTransForm = instance.transform;
+			Transform instanceTransform = instance.transform;
 			// It is parented to the sheep's grandparent, which the cleaner must also be a child
 			// of.
-			instanceTransForm.parent = Sheep.transform.parent.parent.transform;
+			instanceTransform.parent = Sheep.transform.parent.parent.transform;
 			float value = Random.Range (7f, 9f);
-			instanceTransForm.localScale = new Vector3 (value, value, value);
-			instance.layer = instanceTransForm.parent.gameObject.layer;
-			instanceTransForm.localRotation = new Quaternion (-0.2617994f, 0, 0, 1);
+			instanceTransform.localScale = new Vector3 (value, value, value);
+			instance.layer = instanceTransform.parent.gameObject.layer;
+			instanceTransform.localRotation = new Quaternion (-0.2617994f, 0, 0, 1);
 			Vector3 randomPos = Vector3.zero;
 			value = UnityEngine.Random.Range (0, 2 * Mathf.PI);
 			randomPos.x = Mathf.Cos (value);
 			randomPos.z = Mathf.Sin (value);
 			// Puts the piece at a random angle and a distance of 0 to 2 around the sheep's parent.
-			instanceTransForm.localPosition = pos + randomPos * UnityEngine.Random.Range (0f, 2f);
+			instanceTransform.localPosition = pos + randomPos * UnityEngine.Random.Range (0f, 2f);
 			instance.renderer.material.color = new Color (1, 1, 1, 0);
 			TweenParms colorAlpha = new TweenParms ().Prop ("color", new Color (1, 1, 1, 1)).Ease (EaseType.Linear);
 			HOTween.To (instance.renderer.material, 0.4f, colorAlpha);
-			pos = instanceTransForm.localPosition;
+			pos = instanceTransform.localPosition;
 			pos.y -= 0.15f;
 			TweenParms localPositionParms = new TweenParms ().Prop ("localPosition", pos).Ease (EaseType.Linear);
 			HOTween.To (instance.transform, 0.2f, localPositionParms);
 			// The tween already aims 0.15 below the spot; the piece is placed 0.45 above it, so it
 			// falls 0.6 over 0.2 s.
 			pos.y += 0.6f;
-			instanceTransForm.localPosition = pos;
+			instanceTransform.localPosition = pos;
 			if (!Common.IsPlaySoundEffect ("P004:1009")) {
 				Common.PlaySoundEffect ("P004:1009");
 			}
