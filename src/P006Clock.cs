@@ -23,11 +23,11 @@ public class P006Clock : MonoBehaviour
                 mIsCompleted = false;
             mCountDownTime = value;
             TimeText.text = Mathf.Max(0, (int)mCountDownTime).ToString();
-            // Red tint grows as time runs out. With a game length of 30 and 15 left, fight is 0.5,
+            // Red tint grows as time runs out. With a game length of 30 and 15 left, ratio is 0.5,
             // and G and B are 0.5/3 ≈ 0.17.
-            float fight = mCountDownTime > 0 ? mCountDownTime : 0;
-            fight /= float.Parse(PropertiesTemplate.Tem("P006GameDuration").Value);
-            TimeText.color = new Color(1f, fight / 3f, fight / 3f, 1f);
+            float ratio = mCountDownTime > 0 ? mCountDownTime : 0;
+            ratio /= float.Parse(PropertiesTemplate.Tem("P006GameDuration").Value);
+            TimeText.color = new Color(1f, ratio / 3f, ratio / 3f, 1f);
         }
     }
 
