@@ -142,7 +142,7 @@ public class P006Scene : PBase
     {
         // Each of the five baskets takes a different id from this pool, because an id is removed
         // once it is picked.
-        List<int> baskdts = new List<int> { 1001, 1002, 1003, 1004, 1005 };
+        List<int> basketGoodsIds = new List<int> { 1001, 1002, 1003, 1004, 1005 };
         // Builds a weighted spawn list: every goods template appears once per point of its
         // probability.
         foreach (var keyValuePair in P006GoodsTemplate.Dic())
@@ -161,15 +161,15 @@ public class P006Scene : PBase
             if (basketGo != null)
             {
                 mBaskets.Add(basketGo.AddComponent<P006Basket>());
-                int index = UnityEngine.Random.Range(0, baskdts.Count);
-                mBaskets[mBaskets.Count - 1].GoodsID = baskdts[index];
+                int index = UnityEngine.Random.Range(0, basketGoodsIds.Count);
+                mBaskets[mBaskets.Count - 1].GoodsID = basketGoodsIds[index];
                 // An id that has a basket gets three times its probability added again, four times
                 // its base weight in all. A probability of 2 gives 2 + 6 = 8 entries.
-                for (int j = 0; j < P006GoodsTemplate.Tem(baskdts[index]).probability*3; ++j)
+                for (int j = 0; j < P006GoodsTemplate.Tem(basketGoodsIds[index]).probability*3; ++j)
                 {
-                    mGoodsRandList.Add(baskdts[index]);
+                    mGoodsRandList.Add(basketGoodsIds[index]);
                 }
-                baskdts.RemoveAt(index);
+                basketGoodsIds.RemoveAt(index);
             }
         }
     }
