@@ -14,7 +14,7 @@ public class P006CrazyModePanel : MonoBehaviour
     public UILabel MultipleLabel;
     public float Duration = 10f;
     protected int mMultiple = 1;
-    protected float mDurationSign;
+    protected float mTimeLeft;
 
     public int Multiple
     {
@@ -25,7 +25,7 @@ public class P006CrazyModePanel : MonoBehaviour
             mMultiple = value;
             MultipleLabel.text = "X" + mMultiple.ToString();
             // Any set, even back to 1, refills the timer and the bar.
-            mDurationSign = Duration;
+            mTimeLeft = Duration;
             Proccessing.fillAmount = 1f;
         }
     }
@@ -34,9 +34,9 @@ public class P006CrazyModePanel : MonoBehaviour
     {
         if (mMultiple > 1)
         {
-            mDurationSign -= Time.deltaTime;
-            mDurationSign = Mathf.Max(0f, mDurationSign);
-            Proccessing.fillAmount = mDurationSign / Duration;
+            mTimeLeft -= Time.deltaTime;
+            mTimeLeft = Mathf.Max(0f, mTimeLeft);
+            Proccessing.fillAmount = mTimeLeft / Duration;
             // The time is clamped at 0, so the bar reaches 0 and this branch runs. Setting
             // Multiple to 1 stops the branch from running again.
             if (Proccessing.fillAmount < 0.01f)
