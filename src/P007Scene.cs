@@ -69,8 +69,8 @@ public class P007Scene : PBase
 		dragObj.TouchEffectRotationBy = Vector3.zero;
 		dragObj.TouchEffectScaleBy = Vector3.zero;
 		dragObj.OnTouchBegin += OnShovelTouchBegin;
-		dragObj.OnTouchEnd += OnShoveTouchEnd;
-		dragObj.OnMoving += OnShoveMoving;
+		dragObj.OnTouchEnd += OnShovelTouchEnd;
+		dragObj.OnMoving += OnShovelMoving;
 		Shovel.OnAnimationCompletedWithName += OnCompletedShovelAnimation;
 	}
 
@@ -148,7 +148,7 @@ public class P007Scene : PBase
 		return false;
 	}
 
-	protected bool OnShoveTouchEnd (DragObject sender)
+	protected bool OnShovelTouchEnd (DragObject sender)
 	{
 		mSoilPrompt.HidePrompt ();
 		sender.DisableFollow (true);
@@ -169,7 +169,7 @@ public class P007Scene : PBase
 		return false;
 	}
 
-	protected bool OnShoveMoving (DragObject sender, Vector2 detla)
+	protected bool OnShovelMoving (DragObject sender, Vector2 detla)
 	{
 		if (Shovel.State == P007ShovelState.PlacedOver ||
 		    Shovel.State == P007ShovelState.None) {
