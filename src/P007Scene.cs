@@ -169,7 +169,7 @@ public class P007Scene : PBase
 		return false;
 	}
 
-	protected bool OnShovelMoving (DragObject sender, Vector2 detla)
+	protected bool OnShovelMoving (DragObject sender, Vector2 delta)
 	{
 		if (Shovel.State == P007ShovelState.PlacedOver ||
 		    Shovel.State == P007ShovelState.None) {
@@ -351,7 +351,7 @@ public class P007Scene : PBase
 	/// <summary>
 	/// Any drag on a planted weed pulls it up at once, the same as lifting the finger.
 	/// </summary>
-	protected bool OnPlantPullUpMoving (DragObject sender, Vector2 detla)
+	protected bool OnPlantPullUpMoving (DragObject sender, Vector2 delta)
 	{
 		OnPlantPullUpTouchEnd (sender);
 		return true;
