@@ -367,8 +367,7 @@ public class P007Scene : PBase
 		Common.StopSoundEffect ("P007:1014");
 		Common.PlaySoundEffect ("P007:1014");
 		if (IsAllWormsDeath ()) {
-			int tmp = Random.Range (0, 2);
-			if (tmp == 0) {
+			if (Random.Range (0, 2) == 0) {
 				Common.PlaySoundEffect ("P007:1015");
 			} else {
 				Common.PlaySoundEffect ("P007:1016");
