@@ -83,15 +83,15 @@ public class P007Worm : MonoBehaviour
         effect.transform.position = pos;
     }
 
-    public void SetIsHarmful(bool var)
+    public void SetIsHarmful(bool isHarmful)
     {
-        mIsHarmful = var;
+        mIsHarmful = isHarmful;
 
         if (!IsDeath())
         {
             if (mCurTweener != null)
             {
-                if (var)
+                if (isHarmful)
                     mCurTweener.Pause();
                 else
                     mCurTweener.Play();
