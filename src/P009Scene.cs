@@ -105,10 +105,10 @@ public class P009Scene : PBase
         List<string> useFoods = new List<string>();
         // 放入一种面包，显示数量
         Transform panel = FoodPanel.transform;
-        var fields = typeof(P009BreadTemplate);
+        var type = typeof(P009BreadTemplate);
         foreach (string foodName in FOOD_NAMES)
         {
-            var f = fields.GetField(foodName); 
+            var f = type.GetField(foodName); 
             // Reflection reads the template's int field whose name equals the food name, so every
             // entry in FOOD_NAMES must have a matching int field on P009BreadTemplate. A count of
             // 0 means this bread does not need that food.
