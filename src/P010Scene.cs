@@ -240,8 +240,8 @@ public class P010Scene : PBase
 		
 		if (visible)
 		{
-			GameObject DoorObject = GameObject.Find("Art/sc_machine_003/hand");
-			m_promptDoorTipMoveHand.ShowPrompt(DoorObject, 1, new Vector3(50, 200, 0));
+			GameObject HandObject = GameObject.Find("Art/sc_machine_003/hand");
+			m_promptDoorTipMoveHand.ShowPrompt(HandObject, 1, new Vector3(50, 200, 0));
 		}
 		else
 		{
