@@ -393,8 +393,8 @@ public class P010Scene : PBase
 	// 设置拖拽碰撞体的启用状态
 	void SetDragColliderEnabled(bool enabled)
 	{
-		Transform grandpaRoot = GameObject.Find("DragCollider").transform;
-		foreach (Transform t in grandpaRoot)
+		Transform colliderRoot = GameObject.Find("DragCollider").transform;
+		foreach (Transform t in colliderRoot)
 		{
 			t.gameObject.SetActive(enabled);
 		}
