@@ -20,7 +20,7 @@ public class Common
     public const string MESSAGE_RESET = "Reset?|Are you sure you want to reset?";
     public const string MESSAGE_GOHOME = "Are you sure you want to start over? All changes will be lost.";
 	public const string GOOGLE_ADS_ID = "YOUR_AD_UNIT_ID";
-	public const string GOODLE_ADS_ID_INTERSTITIAL = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+	public const string GOOGLE_ADS_ID_INTERSTITIAL = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 	public const string EMAIL_FEEDBACK = "contact@studio.example|Feedback about Little Dream Farm!(Android) V";
     public const string EMAIL_SHARE = "|Little Dream Farm!|Look at the best app for you!\n\nIt's the most fun Kids game.\n\nHere is a link to Little Dream Farm in the App Store: https://play.google.com/store/apps/details?id=com.example.littledreamfarm|";
     public const string URL_MOREGAME_DEF = "market://search?q=examplestudio&c=apps";
