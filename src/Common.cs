@@ -230,7 +230,7 @@ public class Common
         if (s_chartBoostCount == 5 || forceCount || forceShow)
         {
             UnityEngine.Debug.Log("show chart boost integration.");
-            WJUtils.CallAction_Void(31, string.Empty);
+            WJUtils.CallAction_Void(ACTION_TYPE.SHOW_FULL_SCREEN_ADS, string.Empty);
             s_chartBoostCount = 0;
         }
     }
