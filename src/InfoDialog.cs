@@ -60,7 +60,7 @@ public class InfoDialog : MonoBehaviour
             Common.PlaySoundEffectOneShot("Home:1008");
             // The address and subject are sent as one string separated by "|", with the app
             // version appended to the subject.
-            WJUtils.SendEMail("contact@studio.example|Feedback about Little Dream Farm!(Android) V" + WJUtils.GetThieAppVerName());
+            WJUtils.SendEMail("contact@studio.example|Feedback about Little Dream Farm!(Android) V" + WJUtils.GetThisAppVerName());
         }
         else if (name == "ButtonRate")
         {

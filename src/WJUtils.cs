@@ -219,7 +219,7 @@ public static class WJUtils {
 		return value == null ? null : Convert.ToString (value, CultureInfo.InvariantCulture);
 	}
 
-	public static string GetThieAppVerName () {
+	public static string GetThisAppVerName () {
 		return Services.Device.VersionName;
 	}
 
