@@ -21,15 +21,15 @@ public class ParticleControl : MonoBehaviour
 
     protected float mCurrentDelayTime;
     protected float mCurrentEmitTime;
-    protected ParticleEmitter mEmiter;
+    protected ParticleEmitter mEmitter;
     protected ParticleState mState;
 
     void Awake()
     {
         mCurrentDelayTime = 0;
         mCurrentEmitTime = 0;
-        mEmiter = GetComponent<ParticleEmitter>();
-        mEmiter.emit = false;
+        mEmitter = GetComponent<ParticleEmitter>();
+        mEmitter.emit = false;
         mState = ParticleState.ParticleStateStart;
     }
 
@@ -37,7 +37,7 @@ public class ParticleControl : MonoBehaviour
     {
         mCurrentEmitTime = 0;
         EmitTime = duration;
-        mEmiter.emit = true;
+        mEmitter.emit = true;
         mState = ParticleState.ParticleStateEmitting;
     }
 
@@ -56,7 +56,7 @@ public class ParticleControl : MonoBehaviour
     public void Stop()
     {
         mState = ParticleState.ParticleStateFinish;
-        mEmiter.emit = false;
+        mEmitter.emit = false;
     }
 
     void Update()
@@ -68,11 +68,11 @@ public class ParticleControl : MonoBehaviour
                     if (mCurrentDelayTime < StartDelayTime)
                     {
                         mCurrentDelayTime += Time.deltaTime;
-                        mEmiter.emit = false;
+                        mEmitter.emit = false;
                     }
                     else
                     {
-                        mEmiter.emit = true;
+                        mEmitter.emit = true;
                         mState = ParticleState.ParticleStateEmitting;
                     }
                     break;
@@ -88,7 +88,7 @@ public class ParticleControl : MonoBehaviour
                     else
                     {
                         mState = ParticleState.ParticleStateFinish;
-                        mEmiter.emit = false;
+                        mEmitter.emit = false;
                         if (IsAutoDestroy == true)
                         {
                             // Waits DestoryDelay seconds so particles already emitted can finish
