@@ -550,7 +550,7 @@ public class Common
         WJUtils.HideAds();
         // Cycles through friend scenes 1 to 6. The stored default of 0 makes the first visit scene
         // 1, and after 6 it wraps back to 1.
-        int nextFriendSceneIndex = (int)Singleton<UserData>.Instance.GetValue("FriendSceneIndex", (DataValue)0);
+        int nextFriendSceneIndex = (int)Singleton<UserData>.Instance.GetValue("FriendSceneIndex", 0);
         nextFriendSceneIndex++;
         if (nextFriendSceneIndex > 6)
         {

@@ -26,16 +26,16 @@ public class DataValue {
 public class UserData : Singleton<UserData> {
 	public DataValue GetValue (string key){
 		// PlayerPrefs returns an empty string for a missing key.
-		return (DataValue)PlayerPrefs.GetString(key);
+		return PlayerPrefs.GetString(key);
 	}
 	
 	public DataValue GetValue (string key, DataValue defaultValue){
-		// A null defaultValue throws in the string cast.
-		return (DataValue)PlayerPrefs.GetString(key, (string)defaultValue);
+		// A null defaultValue throws in the string conversion.
+		return PlayerPrefs.GetString(key, defaultValue);
 	}
 	
 	public void SetValue(string key, DataValue value){
-		PlayerPrefs.SetString (key, (string)value);
+		PlayerPrefs.SetString (key, value);
 		// Written to disk on every set, so each call costs a save.
 		PlayerPrefs.Save ();
 	}
