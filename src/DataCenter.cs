@@ -903,8 +903,7 @@ public class DataCenter
                 string vString = PlayerPrefs.GetString("TaskStartPopupTaskTime", null);
                 if (string.IsNullOrEmpty(vString))
                 {
-                    System.DateTime startTime = System.DateTime.Now;
-                    return startTime;
+                    return System.DateTime.Now;
                 }
                 return System.DateTime.Parse(vString);
             }
