@@ -382,25 +382,25 @@ public class HomeScene : PBase
 	void HideOtherUI()
 	{
 		Transform tfUI = GameObject.Find("UI Root").transform;
-		((Transform)tfUI.Find("Screen_BottomLeft")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("Screen_BottomRight")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("Screen_TopRight")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("Screen_Center")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("Screen_Left")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("Screen_Top")).gameObject.SetActive(false);
-		((Transform)tfUI.Find("PopupMenu")).gameObject.SetActive(false);
+		tfUI.Find("Screen_BottomLeft").gameObject.SetActive(false);
+		tfUI.Find("Screen_BottomRight").gameObject.SetActive(false);
+		tfUI.Find("Screen_TopRight").gameObject.SetActive(false);
+		tfUI.Find("Screen_Center").gameObject.SetActive(false);
+		tfUI.Find("Screen_Left").gameObject.SetActive(false);
+		tfUI.Find("Screen_Top").gameObject.SetActive(false);
+		tfUI.Find("PopupMenu").gameObject.SetActive(false);
 	}
 
 	void ShowOtherUI()
 	{
 		Transform tfUI = GameObject.Find("UI Root").transform;
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_BottomLeft")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_BottomRight")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_TopRight")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_Center")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_Left")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("Screen_Top")).gameObject, 0.5f);
-		WJNGUITools.FadeInChildren(((Transform)tfUI.Find("PopupMenu")).gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_BottomLeft").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_BottomRight").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_TopRight").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_Center").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_Left").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("Screen_Top").gameObject, 0.5f);
+		WJNGUITools.FadeInChildren(tfUI.Find("PopupMenu").gameObject, 0.5f);
 		WJMoveZoomScreen.Current.ZoomEnabled = true;
 		WJMoveZoomScreen.Current.MoveEnabled = true;
 		
@@ -420,14 +420,14 @@ public class HomeScene : PBase
 		
 		//hide unnecessary
 		if (Common.IsInAppPurchasedAny())
-			((Transform)goWelcome.transform.Find("BottomLeft/ButtonStore")).gameObject.SetActive(false);
-		((Transform)goWelcome.transform.Find("BottomRight/ButtonGameCenter")).gameObject.SetActive(false);
+			goWelcome.transform.Find("BottomLeft/ButtonStore").gameObject.SetActive(false);
+		goWelcome.transform.Find("BottomRight/ButtonGameCenter").gameObject.SetActive(false);
 		
 		//music
 		RefreshWelcomeMusicButton(goWelcome);
 		
 		//play animation
-		((Transform)goWelcome.transform.Find("SpineLogo")).GetComponent<SkeletonAnimation>().state.AddAnimation(0, "aniIdle02", true, 0);
+		goWelcome.transform.Find("SpineLogo").GetComponent<SkeletonAnimation>().state.AddAnimation(0, "aniIdle02", true, 0);
 		
 		//hide zoom and move
 		WJMoveZoomScreen.Current.ZoomEnabled = false;
@@ -453,8 +453,8 @@ public class HomeScene : PBase
 			colliderGo.collider.enabled = false;
 			GameObject welcomeGo = GameObject.Find("UI Root/Welcome").gameObject;
 			WJNGUITools.FadeOutChildren(welcomeGo, 0.5f);
-			((Transform)welcomeGo.transform.Find("SpineLight")).gameObject.SetActive(false);
-			((Transform)welcomeGo.transform.Find("SpineLogo")).GetComponent<SkeletonAnimation>().state.SetAnimation(0, "aniIdle03", false);
+			welcomeGo.transform.Find("SpineLight").gameObject.SetActive(false);
+			welcomeGo.transform.Find("SpineLogo").GetComponent<SkeletonAnimation>().state.SetAnimation(0, "aniIdle03", false);
 			Invoke("OnHideWelcomeComplete", 0.5f);
 		}
 		else if (btnName == "ButtonStore")
@@ -499,8 +499,8 @@ public class HomeScene : PBase
 	void RefreshWelcomeMusicButton(GameObject welcomeGo)
 	{
 		Transform tfWelcomeBottomRight = welcomeGo.transform;
-		UIButton btnMusic = ((Transform)tfWelcomeBottomRight.Find("BottomRight/ButtonMusic")).GetComponent<UIButton>();
-		UISprite spriteMusic = ((Transform)tfWelcomeBottomRight.Find("BottomRight/ButtonMusic/Background")).GetComponent<UISprite>();
+		UIButton btnMusic = tfWelcomeBottomRight.Find("BottomRight/ButtonMusic").GetComponent<UIButton>();
+		UISprite spriteMusic = tfWelcomeBottomRight.Find("BottomRight/ButtonMusic/Background").GetComponent<UISprite>();
 		spriteMusic.spriteName = WJSound2D.Mute ? "but_mic_c" : "but_mic_o";
 		spriteMusic.MakePixelPerfect();
 		btnMusic.normalSprite = spriteMusic.spriteName;
@@ -620,7 +620,7 @@ public class HomeScene : PBase
 			waterV.x = newV.x;
 			waterV.z = newV.z;
 			tfWater.position = waterV;
-			((Transform)tfWater).gameObject.SetActive(true);
+			tfWater.gameObject.SetActive(true);
 
 			Common.PlaySoundEffect3D(goJumpFish, "Home:1031");
 		}
