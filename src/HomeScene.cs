@@ -498,9 +498,9 @@ public class HomeScene : PBase
 
 	void RefreshWelcomeMusicButton(GameObject welcomeGo)
 	{
-		Transform tfWelcomeBottomRight = welcomeGo.transform;
-		UIButton btnMusic = tfWelcomeBottomRight.Find("BottomRight/ButtonMusic").GetComponent<UIButton>();
-		UISprite spriteMusic = tfWelcomeBottomRight.Find("BottomRight/ButtonMusic/Background").GetComponent<UISprite>();
+		Transform tfWelcome = welcomeGo.transform;
+		UIButton btnMusic = tfWelcome.Find("BottomRight/ButtonMusic").GetComponent<UIButton>();
+		UISprite spriteMusic = tfWelcome.Find("BottomRight/ButtonMusic/Background").GetComponent<UISprite>();
 		spriteMusic.spriteName = WJSound2D.Mute ? "but_mic_c" : "but_mic_o";
 		spriteMusic.MakePixelPerfect();
 		btnMusic.normalSprite = spriteMusic.spriteName;
