@@ -389,7 +389,7 @@ public class Decorate : MonoBehaviour
         {
             transform.position = pos;
         }
-        MovingPlaneInstance.ShowAndFollow(gameObject, OnPlantColorChanged, m_positionDefaultY);
+        MovingPlaneInstance.ShowAndFollow(gameObject, OnPlaneColorChanged, m_positionDefaultY);
 
         //打开提示工具箱
         if (!IsBuild)
@@ -502,7 +502,7 @@ public class Decorate : MonoBehaviour
         }
     }
 
-    private void OnPlantColorChanged(Color color, bool bOK)
+    private void OnPlaneColorChanged(Color color, bool bOK)
     {
     }
 
