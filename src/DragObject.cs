@@ -71,7 +71,7 @@ public class DragObject : MonoBehaviour
 	protected Vector3 mFollowOffset = new Vector3(0, 0, 0);
 	protected Vector3 mStartPos;
 	protected Quaternion mStartRotation;
-	protected Vector3 mStatrScale;
+	protected Vector3 mStartScale;
 	/// <summary>
 	/// int.MinValue means no touch currently owns this object; only the touch that pressed it may
 	/// drag or release it.
@@ -94,7 +94,7 @@ public class DragObject : MonoBehaviour
 		mTouchID = int.MinValue;
 		mStartPos = new Vector3(0, 0, 0);
 		mStartRotation = new Quaternion(0, 0, 0, 0);
-		mStatrScale = new Vector3(1, 1, 1);
+		mStartScale = new Vector3(1, 1, 1);
 		// Inside an NGUI root a widget collider is added; outside it, a trigger mesh collider is
 		// added so 3D models still receive touch events.
 		UIRoot pRoot = NGUITools.FindInParents<UIRoot>(this.transform.parent);
@@ -390,7 +390,7 @@ public class DragObject : MonoBehaviour
 		Holoville.HOTween.TweenParms twParms = new Holoville.HOTween.TweenParms();
 		twParms.Prop("localPosition", mStartPos);
 		twParms.Prop("localRotation", mStartRotation);
-		twParms.Prop("localScale", mStatrScale);
+		twParms.Prop("localScale", mStartScale);
 		twParms.OnComplete(OnToolGoback);
 		twParms.Delay(delay);
 		// Completing and killing first stops the bounce tween from fighting the return tween.
@@ -454,7 +454,7 @@ public class DragObject : MonoBehaviour
 	{
 		mStartPos = gameObject.transform.localPosition;
 		mStartRotation = gameObject.transform.localRotation;
-		mStatrScale = gameObject.transform.localScale;
+		mStartScale = gameObject.transform.localScale;
 	}
 	
 	/// <summary>
