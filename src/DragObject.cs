@@ -162,7 +162,7 @@ public class DragObject : MonoBehaviour
 			Holoville.HOTween.HOTween.Kill(gameObject.transform);
 			this.SaveCurrentTransform();
 			this.IncreaseZorder(gameObject, true);
-			this.OnNotityPress(isPressed);
+			this.OnNotifyPress(isPressed);
 		}
 		else if(mTouchID == UICamera.currentTouchID && !isPressed)
 		{
@@ -170,7 +170,7 @@ public class DragObject : MonoBehaviour
 			Holoville.HOTween.HOTween.Complete(gameObject.transform);
 			Holoville.HOTween.HOTween.Kill(gameObject.transform);
 			mTouchID = int.MinValue;
-			this.OnNotityPress(isPressed);
+			this.OnNotifyPress(isPressed);
 			this.OnNotifyClick();
 		}
 	}
@@ -239,7 +239,7 @@ public class DragObject : MonoBehaviour
 	#endregion
 	
 	#region Event Notify
-	protected virtual void OnNotityPress(bool isPressed)
+	protected virtual void OnNotifyPress(bool isPressed)
 	{
 		if(isPressed)
 		{

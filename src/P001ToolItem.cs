@@ -37,9 +37,9 @@ public class P001ToolItem : DragObject
         }
     }
 
-    protected override void OnNotityPress(bool isPressed)
+    protected override void OnNotifyPress(bool isPressed)
     {
-        base.OnNotityPress(isPressed);
+        base.OnNotifyPress(isPressed);
         if (isPressed)
         {
             Common.PlaySoundEffect("P001:1003");

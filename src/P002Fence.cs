@@ -18,13 +18,13 @@ public abstract class P002Fence : DragObject
 
     public bool IsReplaced;
 
-    protected override void OnNotityPress(bool isPressed)
+    protected override void OnNotifyPress(bool isPressed)
     {
         if (isPressed)
         {
             Common.PlaySoundEffect("P002:1010");
         }
-        base.OnNotityPress(isPressed);
+        base.OnNotifyPress(isPressed);
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ public class P002Hammer : DragObject
         }
     }
 
-    protected override void OnNotityPress(bool isPressed)
+    protected override void OnNotifyPress(bool isPressed)
     {
         if (isPressed)
         {
@@ -45,7 +45,7 @@ public class P002Hammer : DragObject
                 return;
             }
         }
-        base.OnNotityPress(isPressed);
+        base.OnNotifyPress(isPressed);
     }
 
     protected override void OnNotifyDrag(Vector2 delta, bool is2D = true)

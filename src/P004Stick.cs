@@ -3,9 +3,9 @@ using Holoville.HOTween;
 
 public class P004Stick : DragItem
 {
-    protected override void OnNotityPress(bool isPressed)
+    protected override void OnNotifyPress(bool isPressed)
     {
-        base.OnNotityPress(isPressed);
+        base.OnNotifyPress(isPressed);
         if (isPressed)
         {
             TweenParms p = new TweenParms();
