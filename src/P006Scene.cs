@@ -426,7 +426,7 @@ public class P006Scene : PBase
         // it.
         mScraTipShowed = true;
         mFingerPrompt.ShowPromptObjectWithDirector(sender, new Vector3(1.2f, 0, 0), new Vector3(-0.5f, -0.5f, 0), 1);
-        ScratchObject.Follow2DObject(mFingerPrompt.PromptIcom, new Vector2(-0.04f, 0.08f));
+        ScratchObject.Follow2DObject(mFingerPrompt.PromptIcon, new Vector2(-0.04f, 0.08f));
 
         OpenTheMultiTouch();
     }

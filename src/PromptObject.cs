@@ -18,7 +18,7 @@ public class PromptObject
         Init();
     }
 
-    public UISprite PromptIcom
+    public UISprite PromptIcon
     {
         get { return mPromptIcon; }
     }
