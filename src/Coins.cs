@@ -77,7 +77,7 @@ public class Coins : MonoBehaviour
                 GameObject go = transform.Find("SpriteCoinsAni").gameObject;
                 UISprite spriteCoin;
                 GameObject aniCoinContainer;
-                Transform cointAniTrans;
+                Transform coinAniTrans;
 
                 float aniTime = 0.0f;
                 Vector3 middlePoint = flyPos;
@@ -92,14 +92,14 @@ public class Coins : MonoBehaviour
                 {
                     spriteCoin = WJNGUITools.CloneSprite(go.GetComponent<UISprite>(), gameObject, go.GetComponent<UISprite>().depth);
                     aniCoinContainer = spriteCoin.gameObject;
-                    cointAniTrans = aniCoinContainer.transform;
-                    cointAniTrans.position = flyPos;
+                    coinAniTrans = aniCoinContainer.transform;
+                    coinAniTrans.position = flyPos;
 
                     Vector3[] path = new Vector3[] { flyPos, middlePoint, spriteCoinTrans.position };
                     PlugVector3Path plug = new PlugVector3Path(path, false, PathType.Linear);
                     spriteCoin.color = new Color(1, 1, 1, 0);
                     HOTween.To(spriteCoin, 0.05f, "color", Color.white, false, EaseType.Linear, aniTime);
-                    HOTween.To(cointAniTrans, 0.5f, new TweenParms().Prop("position", plug)
+                    HOTween.To(coinAniTrans, 0.5f, new TweenParms().Prop("position", plug)
                         .Ease(EaseType.EaseOutSine).OnComplete(delegate(TweenEvent te)
                     {
                         // The clone is passed through the tween parameters because the loop
