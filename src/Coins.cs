@@ -104,7 +104,7 @@ public class Coins : MonoBehaviour
                     {
                         // The clone is passed through the tween parameters because the loop
                         // variable is replaced on the next pass.
-                        Destroy((GameObject)((object[])te.parms)[0]);
+                        Destroy((GameObject)te.parms[0]);
                         // Each landing coin scales the icon to 1.3 and back over 0.2 s.
                         HOTween.To(spriteCoinTrans, 0.1f, "localScale", new Vector3(1.3f, 1.3f, 1.0f), false, EaseType.Linear, 0.0f);
                         HOTween.To(spriteCoinTrans, 0.1f, "localScale", new Vector3(1.0f, 1.0f, 1.0f), false, EaseType.Linear, 0.1f);
