@@ -70,8 +70,8 @@ public class RailingToolbarLabel : MonoBehaviour
         }
         else
         {
-            int iMin = (int)m_waitTime / 60;
-            int iSec = (int)m_waitTime % 60;
+            int iMin = m_waitTime / 60;
+            int iSec = m_waitTime % 60;
             m_label.text = string.Format("{0:D2}:{1:D2}", iMin, iSec);
 
             m_waitTime--;
