@@ -90,11 +90,11 @@ public class Repertory : MonoBehaviour {
 			spriteGoods.gameObject.SetActive(true);
 			// Converts the item's 3D position into NGUI world space so the sprite starts over the
 			// item the player tapped.
-			Vector3 vtemp = Camera.main.WorldToScreenPoint(m_goodsPosition3d);
-			vtemp.z = 0f;
-			Vector3 onMouseObjectPos = UICamera.mainCamera.ScreenToWorldPoint(vtemp);
-			UISprite uitemp = transform.Find("SpriteGoods").GetComponent<UISprite>();
-			uitemp.transform.position = onMouseObjectPos;
+			Vector3 screenPoint = Camera.main.WorldToScreenPoint(m_goodsPosition3d);
+			screenPoint.z = 0f;
+			Vector3 onMouseObjectPos = UICamera.mainCamera.ScreenToWorldPoint(screenPoint);
+			UISprite goodsUISprite = transform.Find("SpriteGoods").GetComponent<UISprite>();
+			goodsUISprite.transform.position = onMouseObjectPos;
 
 			Vector3 aboveRepertory = onMouseObjectPos + new Vector3(0,0.2f,0);
 			Vector3 repertoryPos = transform.position;
