@@ -479,17 +479,17 @@ public class TaskCenter : MonoBehaviour
 
         // 完成任务需要的件数，和奖励金币数有关系，1件就发较少的金币
         int needNumberAll = 0;
-        List<DataCenter.TaskInfo> build = new List<DataCenter.TaskInfo>(2);
+        List<DataCenter.TaskInfo> taskItems = new List<DataCenter.TaskInfo>(2);
         foreach (TaskTemplate item in taskTemList)
         {
-            DataCenter.TaskInfo task1 = new DataCenter.TaskInfo();
-            build.Add(task1);
+            DataCenter.TaskInfo taskInfo = new DataCenter.TaskInfo();
+            taskItems.Add(taskInfo);
             
-            task1.TaskItemId = item.key;
+            taskInfo.TaskItemId = item.key;
 
             if (isNoob)
             {
-                task1.NeedCount = 1;
+                taskInfo.NeedCount = 1;
             }
             else
             {
@@ -500,32 +500,32 @@ public class TaskCenter : MonoBehaviour
                 {
                     if (randomR < 70)
                     {
-                        task1.NeedCount = 2;
+                        taskInfo.NeedCount = 2;
                     }
                     else
                     {
                         // 30%的概率只需1箱
-                        task1.NeedCount = 1;
+                        taskInfo.NeedCount = 1;
                     }
                 }
                 else
                 {
                     if (randomR < 70)
                     {
-                        task1.NeedCount = 1;
+                        taskInfo.NeedCount = 1;
                     }
                     else
                     {
-                        task1.NeedCount = 2;
+                        taskInfo.NeedCount = 2;
                     }
                 }
             }
-            needNumberAll += task1.NeedCount;
+            needNumberAll += taskInfo.NeedCount;
         }
         
         // 基础金币在150-250之间随机，另加 2^(件数-1)*25
         int awardCoins = UnityEngine.Random.Range(150, 251) + (int)Mathf.Pow(2f, needNumberAll - 1) * 25;
-        task.SetNewTaskItems(build, awardCoins, isFree);
+        task.SetNewTaskItems(taskItems, awardCoins, isFree);
 
         // 汽车金币隐藏
         SetCarGoldVisible(false);
