@@ -127,7 +127,7 @@ public class GameGuide : MonoBehaviour {
 	/// <summary>
 	/// Adds a new DragObject each call, so calling twice makes each touch fire the callbacks twice.
 	/// </summary>
-	public void LauchBackgroundTouchEvent(GameGuideEventDelegate onTouchOutside = null)
+	public void LaunchBackgroundTouchEvent(GameGuideEventDelegate onTouchOutside = null)
 	{
 		m_onTouchOutside = onTouchOutside;
 		GameObject[] border = new GameObject[]{SpriteTop.gameObject,SpriteBottom.gameObject

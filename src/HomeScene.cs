@@ -527,7 +527,7 @@ public class HomeScene : PBase
 			GameGuide.InitAndShow().Talk(0.0f, GameGuideTemplate.Tem(new object[]{"Home", "8"}).Text, GameGuideTemplate.Tem(new object[]{"Home", "8"}).SoundKey);
 			GameGuide.Current.OnHided += OnGameGuideHided;
 			GameGuide.Current.Hide(5.5f);
-			GameGuide.Current.LauchBackgroundTouchEvent(() => {
+			GameGuide.Current.LaunchBackgroundTouchEvent(() => {
 				GameGuide.Current.Hide(0.0f); 
 				Common.StopSoundEffect(GameGuideTemplate.Tem(new object[]{"Home", "8"}).SoundKey);
 			});

@@ -103,7 +103,7 @@ public abstract class PBase : MonoBehaviour
         if (temp != null)
         {
             mGameGuide = GameGuide.InitAndShow();
-            mGameGuide.LauchBackgroundTouchEvent();
+            mGameGuide.LaunchBackgroundTouchEvent();
             mGameGuide.OnTouchBackground += OnTouchGuideBackground;
             mGameGuide.Talk(0, temp.Text, temp.SoundKey);
             // The guide hides itself after DelayHide seconds even if the background is never

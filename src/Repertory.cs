@@ -55,7 +55,7 @@ public class Repertory : MonoBehaviour {
 			if ((bool)Singleton<UserData>.Instance.GetValue("RepertoryFullPrompt",false) == false) {
 				Singleton<UserData>.Instance.SetValue("RepertoryFullPrompt",true);
 				GameGuide.InitAndShow().Talk(0f,MessageTemplate.Tem("C004").Text,string.Empty);
-				GameGuide.Current.LauchBackgroundTouchEvent(()=>{
+				GameGuide.Current.LaunchBackgroundTouchEvent(()=>{
 					GameGuide.Current.Hide();
 				});
 			}
