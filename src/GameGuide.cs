@@ -38,8 +38,8 @@ public class GameGuide : MonoBehaviour {
 		if(null == Current)
 		{
 			GameObject rootObj = WJNGUITools.GetActiveUIRootGameObject();
-            GameObject n = NGUITools.AddChild(rootObj, Resources.Load("UI/Common/Prefabs/GameGuide") as GameObject);		
-			GameGuide gg =  n.GetComponent<GameGuide>();
+            GameObject guideObj = NGUITools.AddChild(rootObj, Resources.Load("UI/Common/Prefabs/GameGuide") as GameObject);		
+			GameGuide gg =  guideObj.GetComponent<GameGuide>();
 			gg.Show();
 			return gg;
 		}
